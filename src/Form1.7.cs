@@ -554,8 +554,9 @@ namespace TeldaVik
         static void Main(string[] args)
         {
             // SetProcessDPIAware exists only from Windows major version 6, and it has to run
-            // before any window is created.
-            if (Environment.OSVersion.Version.Major >= 6)
+            // before any window is created. Elsewhere (Mono) the version is the kernel's and user32
+            // is missing, so it is called on Windows only.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6)
             {
                 SetProcessDPIAware();
             }

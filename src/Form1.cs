@@ -13,15 +13,6 @@ namespace TeldaVik
 {
     public partial class Form1 : Form
     {
-        enum devType
-        {
-            devNone,
-            devA341,
-            devA350,
-            devFU252,
-            devFU210
-        };
-
         #region "Device I/O"
 
 
@@ -1128,7 +1119,7 @@ namespace TeldaVik
                     {
                         // Percent is i/(count-1), so the last row reaches 100. With a single
                         // register this divides by zero, giving NaN, and ToInt16 throws.
-                        progressBar.Value = Math.Min(Convert.ToInt16((Convert.ToDouble(i) / (Convert.ToDouble(a341_register.Count()) - 1)) * 100), 100);
+                        progressBar.Value = Math.Min(Convert.ToInt16((Convert.ToDouble(i) / (Convert.ToDouble(a341_register.Count()) - 1)) * 100), (short)100);
                     });
                 }
             }
@@ -1160,7 +1151,7 @@ namespace TeldaVik
 
                     this.UIThread(() =>
                     {
-                        progressBar.Value = Math.Min(Convert.ToInt16((Convert.ToDouble(i) / (Convert.ToDouble(a350_register.Count()) - 1)) * 100), 100);
+                        progressBar.Value = Math.Min(Convert.ToInt16((Convert.ToDouble(i) / (Convert.ToDouble(a350_register.Count()) - 1)) * 100), (short)100);
                     });
                 }
             }
@@ -1192,7 +1183,7 @@ namespace TeldaVik
 
                     this.UIThread(() =>
                     {
-                        progressBar.Value = Math.Min(Convert.ToInt16((Convert.ToDouble(i) / (Convert.ToDouble(fu252_register.Count()) - 1)) * 100), 100);
+                        progressBar.Value = Math.Min(Convert.ToInt16((Convert.ToDouble(i) / (Convert.ToDouble(fu252_register.Count()) - 1)) * 100), (short)100);
                     });
                 }
             }
@@ -1225,7 +1216,7 @@ namespace TeldaVik
 
                     this.UIThread(() =>
                     {
-                        progressBar.Value = Math.Min(Convert.ToInt16((Convert.ToDouble(i) / (Convert.ToDouble(fu210_register.Count()) - 1)) * 100), 100);
+                        progressBar.Value = Math.Min(Convert.ToInt16((Convert.ToDouble(i) / (Convert.ToDouble(fu210_register.Count()) - 1)) * 100), (short)100);
                     });
                 }
             }
