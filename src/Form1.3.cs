@@ -82,11 +82,11 @@ namespace TeldaVik
                 currentRegx = null;
                 // Registers are located by exact description text, so any change in case, spacing
                 // or spelling in the register list sends the lookup to error().
-                currentRegx = a341_register.Find(delegate(devReg x) { return x.getDesc() == "Encoder Properties1"; });
+                currentRegx = a341_register.Find(delegate(devReg x) { return x.getDesc() == "Encoder Properties 1"; });
                 // In simulation a throwaway devReg carrying only the description replaces the
                 // lookup result, so export runs even when the register list lacks the entry.
                 if (simExport)
-                    currentRegx = new devReg { regDesc = "Encoder Properties1" };
+                    currentRegx = new devReg { regDesc = "Encoder Properties 1" };
 
                 if (currentRegx != null)
                     setRegisterValue(currentRegx.register, (chk_onechannel.Checked ? 5 : 1), simExport, currentRegx.regDesc);
