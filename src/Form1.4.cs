@@ -968,6 +968,18 @@ namespace TeldaVik
             openPrj.FileName = "";
             if (openPrj.ShowDialog() == DialogResult.OK)
             {
+                // An XML of the special export (root Data) carries the project block in its
+                // Comment, with [ ] standing for < >.
+                XElement root = XDocument.Load(openPrj.FileName).Root;
+                if (root.Name == "Data")
+                {
+                    string block = (string)root.Element("Infolist")?.Element("Comment") ?? "";
+                    if (block.Contains("EasyLoader"))
+                        importFile(block.Replace("[", "<").Replace("]", ">"), true);
+                    else
+                        MessageBox.Show(Properties.Resources.xmlNotEasy);
+                    return;
+                }
                 importFile(openPrj.FileName);
             }
         }

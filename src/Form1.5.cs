@@ -40,6 +40,16 @@ namespace TeldaVik
                             new XElement("biDir", vorzeichenOn.Checked),
                             new XElement("decPlaces", decPlaces.Value),
                             new XElement("colorSelect", colorSelect.SelectedIndex),
+                            // importFile reads operator and comment first, and the encoder B
+                            // settings and the second table as the special export writes them.
+                            new XElement("operator", ""),
+                            new XElement("comment", ""),
+                            new XElement("fmSelect2", fmSelect2.SelectedIndex),
+                            new XElement("a341_twoenc_check", datasetCheckbox.Checked),
+                            new XElement("twoencmode", opModeBox.SelectedIndex),
+                            new XElement("both", encBCheck.Checked),
+                            new XElement("ipf2", ipfUPDN2.Text),
+                            new XElement("configBox", configBox.Text),
                             new XElement("p01",
                                  new XElement("x", linGrid.Rows.Count >= 1 ? linGrid.Rows[0].Cells[1].Value : 0),
                                  new XElement("y", linGrid.Rows.Count >= 1 ? linGrid.Rows[0].Cells[2].Value : 0)),
@@ -111,7 +121,10 @@ namespace TeldaVik
                                  new XElement("y", linGrid.Rows.Count >= 23 ? linGrid.Rows[22].Cells[2].Value : 0)),
                             new XElement("p24",
                                  new XElement("x", linGrid.Rows.Count >= 24 ? linGrid.Rows[23].Cells[1].Value : 0),
-                                 new XElement("y", linGrid.Rows.Count >= 24 ? linGrid.Rows[23].Cells[2].Value : 0))));
+                                 new XElement("y", linGrid.Rows.Count >= 24 ? linGrid.Rows[23].Cells[2].Value : 0)),
+                            Enumerable.Range(0, 24).Select(i => new XElement("q" + (i + 1).ToString("D2"),
+                                 new XElement("x", linGrid2.Rows.Count > i ? linGrid2.Rows[i].Cells[1].Value : 0),
+                                 new XElement("y", linGrid2.Rows.Count > i ? linGrid2.Rows[i].Cells[2].Value : 0)))));
                 // The dirty flag and the gold highlight are reset only after Save has returned. If
                 // Save throws, the project still counts as unsaved.
                 save_project_file.Save(savePrj.FileName);
@@ -270,7 +283,7 @@ namespace TeldaVik
 
                 // Export needs both a selected device type and an open port, because the dialog
                 // reads the parameters over the port.
-                if (currentDevice != devType.none && port != null)  //this will also export parameters!
+                if (currentDevice != devType.devNone && port != null)  //this will also export parameters!
                 {
                     string chosenDevice = "none";
 
