@@ -105,7 +105,8 @@ namespace TeldaVik.Tests
                     }
                     else if (handle != null)
                     {
-                        handle(f);
+                        // later, so that a message box the handler opens meets this timer again
+                        f.BeginInvoke(new Action(() => handle(f)));
                     }
                     else
                     {
