@@ -1,0 +1,91 @@
+/*
+ * ptyserial.c - an LD_PRELOAD shim for the device stand-in (see shared/DEVICE.md and stubs/device.sh).
+ * It is not part of TeldaVik and not part of any real device's software.
+ *
+ * TeldaVik talks to its devices through Mono's System.IO.Ports.SerialPort. The stand-in device sits
+ * on a pseudo-terminal, and Mono's SerialPort cannot open a pty as it is:
+ *   - the modem-line ioctls TIOCMGET / TIOCMSET / TIOCMBIS / TIOCMBIC answer ENOTTY on a pty;
+ *   - glibc's tcsetattr answers EINVAL on a pty that keeps 8 data bits without parity when nothing
+ *     else changed (a reopen at the same speed).
+ * This shim wraps ioctl and tcsetattr (the real ones found with dlsym(RTLD_NEXT)) and turns just those
+ * answers into success; every other call and every other answer passes through unchanged.
+ *
+ * Build: gcc -shared -fPIC -o libptyserial.so ptyserial.c -ldl
+ * Use:   LD_PRELOAD=/path/to/libptyserial.so mono TeldaVik.exe
+ */
+#define _GNU_SOURCE
+#include <dlfcn.h>
+#include <errno.h>
+#include <stdarg.h>
+#include <stddef.h>
+#include <sys/ioctl.h>
+#include <termios.h>
+
+typedef int (*ioctl_fn)(int, unsigned long, ...);
+typedef int (*tcsetattr_fn)(int, int, const struct termios *);
+
+/* Modem lines a pty "has": DTR and RTS up, and the lines a cable would raise (CTS, DSR, CD). */
+#define PTYSERIAL_LINES (TIOCM_DTR | TIOCM_RTS | TIOCM_CTS | TIOCM_DSR | TIOCM_CD)
+
+static int is_modem_request(unsigned long req)
+{
+    return req == TIOCMGET || req == TIOCMSET || req == TIOCMBIS || req == TIOCMBIC;
+}
+
+int ioctl(int fd, unsigned long req, ...)
+{
+    static ioctl_fn real_ioctl = NULL;
+    va_list ap;
+    void *arg;
+    int saved_errno = errno;
+    int r;
+
+    va_start(ap, req);
+    arg = va_arg(ap, void *);
+    va_end(ap);
+
+    if (real_ioctl == NULL)
+    {
+        real_ioctl = (ioctl_fn)dlsym(RTLD_NEXT, "ioctl");
+        if (real_ioctl == NULL)
+        {
+            errno = ENOSYS;
+            return -1;
+        }
+    }
+
+    r = real_ioctl(fd, req, arg);
+    if (r == -1 && errno == ENOTTY && is_modem_request(req))
+    {
+        if (req == TIOCMGET && arg != NULL)
+            *(int *)arg = PTYSERIAL_LINES;
+        errno = saved_errno;
+        return 0;
+    }
+    return r;
+}
+
+int tcsetattr(int fd, int optional_actions, const struct termios *termios_p)
+{
+    static tcsetattr_fn real_tcsetattr = NULL;
+    int saved_errno = errno;
+    int r;
+
+    if (real_tcsetattr == NULL)
+    {
+        real_tcsetattr = (tcsetattr_fn)dlsym(RTLD_NEXT, "tcsetattr");
+        if (real_tcsetattr == NULL)
+        {
+            errno = ENOSYS;
+            return -1;
+        }
+    }
+
+    r = real_tcsetattr(fd, optional_actions, termios_p);
+    if (r == -1 && errno == EINVAL)
+    {
+        errno = saved_errno;
+        return 0;
+    }
+    return r;
+}
