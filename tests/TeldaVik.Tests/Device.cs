@@ -64,3 +64,50 @@ namespace TeldaVik.Tests
         }
     }
 }
+
+namespace TeldaVik.Tests
+{
+    static class Session
+    {
+        /// <summary>Form1 connected to dev through its port box and Connect button.</summary>
+        public static Form1 Connect(Device dev)
+        {
+            Form1 form = Ui.Start();
+            System.Windows.Forms.Application.DoEvents();
+            Ui.Get<System.Windows.Forms.ComboBox>(form, "portNumberComboBox").Text = dev.Port;
+            var msgs = Ui.Dialogs(() => Ui.Get<System.Windows.Forms.Button>(form, "connect_Btn").PerformClick());
+            Xunit.Assert.Empty(msgs);
+            return form;
+        }
+
+        /// <summary>Connected and loaded through the "load data" menu.</summary>
+        public static Form1 Load(Device dev)
+        {
+            Form1 form = Connect(dev);
+            var msgs = Ui.Dialogs(() => { Ui.Menu(form, "loadDataToolStripMenuItem").PerformClick(); Ui.WaitLoaded(form); });
+            Xunit.Assert.Empty(msgs);
+            return form;
+        }
+
+        /// <summary>Register writes the device accepted, in order: (address, description, value).</summary>
+        public static List<Tuple<string, string, long>> Writes(Device dev)
+        {
+            var rx = new System.Text.RegularExpressions.Regex("\\| write (..) \"(.*)\" = (-?\\d+) \\(was .*\\) -> ACK");
+            return dev.Output.Select(l => rx.Match(l)).Where(m => m.Success)
+                .Select(m => Tuple.Create(m.Groups[1].Value, m.Groups[2].Value, long.Parse(m.Groups[3].Value))).ToList();
+        }
+
+        /// <summary>Last value written to the register with this description (the first one of that name unless last).</summary>
+        public static long Written(Device dev, string desc)
+        {
+            return Writes(dev).Last(w => w.Item2 == desc).Item3;
+        }
+
+        /// <summary>Value column of the register grid for a description.</summary>
+        public static string Grid(Form1 form, string desc)
+        {
+            var grid = Ui.Get<System.Windows.Forms.DataGridView>(form, "editGrid");
+            return grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().First(r => (string)r.Cells[1].Value == desc).Cells[2].Value?.ToString();
+        }
+    }
+}

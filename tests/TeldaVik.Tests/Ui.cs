@@ -79,6 +79,8 @@ namespace TeldaVik.Tests
         {
             Pump(50);
             WaitUntil(() => !Get<Thread>(form, "loadThread").IsAlive, 60000);
+            // the current-settings table and the green bar come after the thread, on this one
+            WaitUntil(() => !Get<PictureBox>(form, "gifBox").Visible);
             Pump(50);
         }
 
