@@ -57,8 +57,11 @@ namespace TeldaVik
         public Form1(string fp)
         {
             InitializeComponent();
-            // Created unstarted, so IsAlive is false until the first load.
+            // Created unstarted, so IsAlive is false until the first load. Its reads go through
+            // editGrid.Invoke, which Mono marshals to this thread only once the grid has a handle
+            // (the grid sits on a tab page that may never have been shown).
             loadThread = new Thread(loadData);
+            IntPtr gridHandle = editGrid.Handle;
 
             readFlowMeterFile();
 
