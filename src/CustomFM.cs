@@ -1,7 +1,8 @@
 /*
  * Dialog for the *CUSTOM* flow meter: shows qmax and k-factor, and on OK hands the parsed numbers
- * back through in_maxq and in_kfct with acctepted set. Cancel (or closing the window) leaves
- * acctepted as it was, the caller sets it to false before ShowDialog.
+ * back through in_maxq and in_kfct with acctepted set. A non-number is refused and nothing is
+ * taken. Cancel (or closing the window) leaves acctepted as it was; the caller sets it to false
+ * before ShowDialog.
  */
 using System;
 using System.Globalization;
@@ -19,40 +20,30 @@ namespace TeldaVik
         public CustomFM(double maxq, double kfac)
         {
             InitializeComponent();
-            acctepted = false;
-            in_maxq = maxq;
-            in_kfct = kfac;
             qmaxBox.Text = maxq.ToString(CultureInfo.InvariantCulture);
             kfctBox.Text = kfac.ToString(CultureInfo.InvariantCulture);
         }
 
-        /* ',' und '.' werden beide als Dezimaltrenner akzeptiert */
-        private static bool parseNumber(string text, out double value)
+        /// <summary>
+        /// True when the entries may be taken; CustomFMAdder checks its name here too.
+        /// </summary>
+        protected virtual bool entriesValid()
         {
-            value = 0d;
-            if (text == null)
-            {
-                return false;
-            }
-            string t = text.Trim().Replace(",", ".");
-            if (!double.TryParse(t, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
-            {
-                return false;
-            }
-            // "NaN" and "Infinity" parse in the invariant culture but are no usable numbers.
-            return !(double.IsNaN(value) || double.IsInfinity(value));
+            return true;
         }
 
         private void okBtn_Click(object sender, EventArgs e)
         {
-            double q;
-            double k;
-            if (!parseNumber(qmaxBox.Text, out q) || !parseNumber(kfctBox.Text, out k))
+            // ',' und '.' werden beide als Dezimaltrenner akzeptiert
+            double q, k;
+            if (!double.TryParse(qmaxBox.Text.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out q) ||
+                !double.TryParse(kfctBox.Text.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out k))
             {
                 /* nichts übernehmen, Dialog bleibt offen */
                 MessageBox.Show("qmax and k-factor must be numbers.", this.Text);
                 return;
             }
+            if (!entriesValid()) return;
             in_maxq = q;
             in_kfct = k;
             acctepted = true;
