@@ -142,7 +142,6 @@ namespace TeldaVik
             stat.Refresh();
 
             int errors = 0;
-            int failedInRow = 0;
             int ctr = 0;
             int regCount = dev_register.Count;
 
@@ -155,42 +154,16 @@ namespace TeldaVik
                 foreach (Form1.devReg r in dev_register)
                 {
                     ctr++;
-                    if (r == null || r.register == null || r.register.Length < 2)
-                    {
-                        errors++;
-                        continue;
-                    }
-
-                    string value;
-                    try
-                    {
-                        value = getRegisterValue(r.register);
-                    }
-                    catch (Exception ex)
-                    {
-                        Console.WriteLine("Reading register {0} failed: {1}", r.register, ex.Message);
-                        value = "ERROR";
-                    }
+                    string value = getRegisterValue(r.register);
 
                     if (value == "ERROR")
                     {
                         /* Register wird ausgelassen - UploadAgent kann "ERROR" nicht zurückschreiben */
                         errors++;
-                        failedInRow++;
                         Console.WriteLine("    > ERROR reading Reg:{0} ({1})", r.register, r.regDesc);
-                        // A closed port, or three registers in a row without an answer, means the
-                        // device is gone: the download stops and no file is written.
-                        if (!port.IsOpen || failedInRow >= 3)
-                        {
-                            stat.Text = Resources.stat_error;
-                            setProgressBar('r');
-                            MessageBox.Show(Resources.devnotconn);
-                            return false;
-                        }
                     }
                     else
                     {
-                        failedInRow = 0;
                         string cat = r.regCat ?? "";
                         XElement items;
                         if (!parameterItems.TryGetValue(cat, out items))
@@ -281,18 +254,7 @@ namespace TeldaVik
                 }
                 try
                 {
-                    /* clear input buffer - nur wenn etwas da ist: unter Mono wartet ReadExisting
-                     * auf einem leeren Puffer ReadTimeout lang und wirft dann TimeoutException */
-                    try
-                    {
-                        if (port.BytesToRead > 0)
-                        {
-                            port.ReadExisting();
-                        }
-                    }
-                    catch (TimeoutException)
-                    {
-                    }
+                    port.ReadExisting(); /* clear input buffer */
                     port.Write(unconverted_value_register);
                 }
                 catch (System.InvalidOperationException)
