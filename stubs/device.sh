@@ -3,7 +3,7 @@
 # not a real device's software: a simulator (stubs/DeviceSim) plays an A341, A350, FU252 or FU210 on a
 # pseudo-terminal pair, so the program can be used and tested without the device.
 #
-#   bash stubs/device.sh DEVICE PORT [--old-firmware] [--state FILE] [--templates DIR]
+#   bash stubs/device.sh DEVICE PORT [--old-firmware] [--state FILE]
 #
 # DEVICE is A341, A350, FU252 or FU210. PORT is the name the program opens: under /dev as
 # /dev/ttyUSB*, /dev/ttyACM* or /dev/ttyS* the program's "(auto)" search finds it; anywhere else
@@ -18,7 +18,7 @@
 set -u
 
 usage() {
-    echo "usage: bash stubs/device.sh DEVICE PORT [--old-firmware] [--state FILE] [--templates DIR]" >&2
+    echo "usage: bash stubs/device.sh DEVICE PORT [--old-firmware] [--state FILE]" >&2
     echo "  DEVICE: A341, A350, FU252 or FU210; PORT: e.g. /tmp/ttyV0 or /dev/ttyUSB9" >&2
     exit 2
 }

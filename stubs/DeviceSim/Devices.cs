@@ -2,15 +2,11 @@
 // real device's software. This file describes the four devices it can play (identity, software
 // version, template) and computes their live values.
 using System;
-using System.Collections.Generic;
 
 namespace DeviceSim
 {
-    enum DeviceKind { A341, A350, FU252, FU210 }
-
     sealed class DeviceProfile
     {
-        public DeviceKind Kind;
         public string Name = "";
         /// <summary>Answer to a "98" read: the program looks for "340", "350", "FU25"/"FU", "ZU".</summary>
         public string Identity = "";
@@ -20,26 +16,27 @@ namespace DeviceSim
         /// <summary>Addresses the live view reads; their values are computed on each read.</summary>
         public string[] LiveAddresses = Array.Empty<string>();
 
-        public static DeviceProfile For(string name, bool oldFirmware)
+        /// <summary>The profile for a device name, or null for an unknown name.</summary>
+        public static DeviceProfile? For(string name, bool oldFirmware)
         {
             switch (name.ToUpperInvariant())
             {
                 case "A341":
-                    return new DeviceProfile { Kind = DeviceKind.A341, Name = "A341", Identity = "SD340", Version = "SD34010A", TemplateFile = "a341_clean.xml", LiveAddresses = new[] { ";4", ":8" } };
+                    return new DeviceProfile { Name = "A341", Identity = "SD340", Version = "SD34010A", TemplateFile = "a341_clean.xml", LiveAddresses = new[] { ";4", ":8" } };
                 case "A350":
-                    return new DeviceProfile { Kind = DeviceKind.A350, Name = "A350", Identity = "DX350", Version = "DX35010A", TemplateFile = "a350_clean.xml", LiveAddresses = new[] { ":1", ":0" } };
+                    return new DeviceProfile { Name = "A350", Identity = "DX350", Version = "DX35010A", TemplateFile = "a350_clean.xml", LiveAddresses = new[] { ":1", ":0" } };
                 case "FU252":
-                    return new DeviceProfile { Kind = DeviceKind.FU252, Name = "FU252", Identity = "FU252", Version = "FU25210A", TemplateFile = "fu252_clean.xml", LiveAddresses = new[] { ";3" } };
+                    return new DeviceProfile { Name = "FU252", Identity = "FU252", Version = "FU25210A", TemplateFile = "fu252_clean.xml", LiveAddresses = new[] { ";3" } };
                 case "FU210":
                     return new DeviceProfile
                     {
-                        Kind = DeviceKind.FU210, Name = "FU210", Identity = "ZU210",
+                        Name = "FU210", Identity = "ZU210",
                         Version = oldFirmware ? "ZU21001B" : "ZU21003A",
                         TemplateFile = oldFirmware ? "fu210_clean.xml" : "fu210_clean_new.xml",
                         LiveAddresses = new[] { ":1", ":2", "I0" },
                     };
                 default:
-                    throw new ArgumentException("unknown device \"" + name + "\" (A341, A350, FU252 or FU210)");
+                    return null;
             }
         }
     }
@@ -70,16 +67,15 @@ namespace DeviceSim
     ///         writes ANALOG END as the full-scale frequency in 10^-base Hz), or 100000 (1000 Hz) when
     ///         ANALOG END is not above 0; ":2" frequency in 0.01 Hz = round(f x I0); ":1" analog raw
     ///         with o = f.
-    /// A description missing from the template falls back to the address DEVICE.md fixes for it (A341
-    /// Display Value 1 at C4, A350 DISPLAY VALUE at 12) or else to a fixed value (10000 for a display
-    /// value, format 1 / 0, base 2).
+    /// A description missing from the template, or not a number, counts as a fixed value (10000 for a
+    /// display value, format 1 / 0, base 2).
     /// </summary>
     sealed class LiveValues
     {
         readonly DeviceProfile dev;
         readonly RegisterTable table;
         readonly DateTime start = DateTime.UtcNow;
-        public const double PeriodSeconds = 30.0;
+        const double PeriodSeconds = 30.0;
 
         public LiveValues(DeviceProfile dev, RegisterTable table)
         {
@@ -89,51 +85,45 @@ namespace DeviceSim
 
         public bool IsLive(string address) => Array.IndexOf(dev.LiveAddresses, address) >= 0;
 
-        public double Fraction()
-        {
-            double t = (DateTime.UtcNow - start).TotalSeconds;
-            return 0.5 + 0.5 * Math.Sin(2 * Math.PI * t / PeriodSeconds);
-        }
-
         /// <summary>The value a read of a live address answers, with a short note on how it came about.</summary>
         public string Read(string address, out string note)
         {
-            double f = Fraction();
-            switch (dev.Kind)
+            double f = 0.5 + 0.5 * Math.Sin(2 * Math.PI * (DateTime.UtcNow - start).TotalSeconds / PeriodSeconds);
+            switch (dev.Name)
             {
-                case DeviceKind.A341:
+                case "A341":
                 {
-                    long dv = table.NumberOf("Display Value 1", 10000, null, "C4");
+                    long dv = table.Setting("Display Value 1", 10000);
                     if (dv <= 0) dv = 10000;
                     long flow = (long)Math.Round(f * dv);
                     if (address == ";4") { note = $"live flow = {f:0.000} x Display Value 1 {dv}"; return flow.ToString(); }
-                    long ae = table.NumberOf("Analogue End", 0);
+                    long ae = table.Setting("Analogue End", 0);
                     double o = ae > 0 ? Math.Clamp((double)flow / ae, 0, 1) : f;
-                    long fmt = table.NumberOf("Analogue Format", 1);
+                    long fmt = table.Setting("Analogue Format", 1);
                     long raw = AnalogRaw(o, fmt, a341Coding: true, out string what);
                     note = $"live analog {what} (flow {flow} / Analogue End {ae})";
                     return raw.ToString();
                 }
-                case DeviceKind.A350:
+                case "A350":
                 {
-                    long dv = table.NumberOf("DISPLAY VALUE", 10000, "MODE SPEED", "12");
+                    long dv = table.Setting("DISPLAY VALUE", 10000);
                     if (dv <= 0) dv = 10000;
                     long flow = (long)Math.Round(f * dv);
                     note = address == ":1" ? $"live flow = {f:0.000} x DISPLAY VALUE {dv}" : $"live measured value = {f:0.000} x DISPLAY VALUE {dv}";
                     return flow.ToString();
                 }
-                case DeviceKind.FU252:
+                case "FU252":
                 {
-                    long fmt = table.NumberOf("Analogue Mode", 1);
+                    long fmt = table.Setting("Analogue Mode", 1);
                     long raw = AnalogRaw(f, fmt, a341Coding: true, out string what);
                     note = "live analog " + what;
                     return raw.ToString();
                 }
-                case DeviceKind.FU210:
+                case "FU210":
                 {
                     if (address == ":1")
                     {
-                        long fmt = table.NumberOf("ANALOG FORMAT", 0);
+                        long fmt = table.Setting("ANALOG FORMAT", 0);
                         long raw = AnalogRaw(f, fmt, a341Coding: false, out string what);
                         note = "live analog " + what;
                         return raw.ToString();
@@ -150,9 +140,9 @@ namespace DeviceSim
 
         long Fu210Limit(out string how)
         {
-            long ae = table.NumberOf("ANALOG END", 0);
-            long fb = table.NumberOf("FREQUENCY BASE", 2);
-            if (ae <= 0 || fb < 0 || fb > 9)
+            long ae = table.Setting("ANALOG END", 0);
+            long fb = table.Setting("FREQUENCY BASE", 2);
+            if (ae <= 0)
             {
                 how = "fixed 100000 (ANALOG END not set)";
                 return 100000;

@@ -62,8 +62,8 @@ namespace DeviceSim
         public string ValueText => Encoding.Latin1.GetString(Value);
     }
 
-    /// <summary>Cuts the incoming byte stream into frames. Bytes outside a frame are collected as
-    /// junk; a new EOT outside a write's value/BCC starts over.</summary>
+    /// <summary>Cuts the incoming byte stream into frames. Bytes outside a frame are dropped; an EOT
+    /// anywhere but in a write's BCC starts a new frame.</summary>
     sealed class FrameParser
     {
         enum S { Idle, One1, One2, Head, ReadA2, ReadEnq, WriteA1, WriteA2, WriteValue, WriteBcc }
@@ -71,111 +71,43 @@ namespace DeviceSim
         S state = S.Idle;
         readonly List<byte> raw = new List<byte>();
         readonly List<byte> value = new List<byte>();
-        readonly List<byte> junk = new List<byte>();
         byte a1, a2;
-        const int MaxValue = 256;
-
-        public bool InFrame => state != S.Idle;
-
-        /// <summary>Bytes dropped since the last call (not part of any frame), or null.</summary>
-        public byte[]? TakeJunk()
-        {
-            if (junk.Count == 0) return null;
-            var j = junk.ToArray();
-            junk.Clear();
-            return j;
-        }
-
-        /// <summary>Drops a frame left unfinished (called when the line has been quiet too long).</summary>
-        public byte[]? Abandon()
-        {
-            if (state == S.Idle) return null;
-            var r = raw.ToArray();
-            Reset();
-            return r;
-        }
-
-        void Reset()
-        {
-            state = S.Idle;
-            raw.Clear();
-            value.Clear();
-        }
-
-        void Restart()
-        {
-            // An EOT where a frame's byte was due: what came so far is junk, the EOT starts anew.
-            junk.AddRange(raw);
-            Reset();
-            state = S.One1;
-            raw.Add(Ctl.EOT);
-        }
-
-        void Fail(byte b)
-        {
-            junk.AddRange(raw);
-            junk.Add(b);
-            Reset();
-        }
 
         public Frame? Feed(byte b)
         {
+            if (b == Ctl.EOT && state != S.WriteBcc)
+            {
+                raw.Clear();
+                value.Clear();
+                raw.Add(b);
+                state = S.One1;
+                return null;
+            }
+            if (state == S.Idle) return null;
+            raw.Add(b);
             switch (state)
             {
-                case S.Idle:
-                    if (b == Ctl.EOT) { raw.Add(b); state = S.One1; }
-                    else junk.Add(b);
-                    return null;
-                case S.One1:
-                case S.One2:
-                    if (b == (byte)'1') { raw.Add(b); state = state == S.One1 ? S.One2 : S.Head; }
-                    else if (b == Ctl.EOT) Restart();
-                    else Fail(b);
-                    return null;
+                case S.One1: state = b == (byte)'1' ? S.One2 : S.Idle; break;
+                case S.One2: state = b == (byte)'1' ? S.Head : S.Idle; break;
                 case S.Head:
-                    raw.Add(b);
                     if (b == Ctl.STX) state = S.WriteA1;
-                    else if (b == Ctl.EOT) { raw.RemoveAt(raw.Count - 1); Restart(); }
                     else { a1 = b; state = S.ReadA2; }
-                    return null;
-                case S.ReadA2:
-                    if (b == Ctl.EOT) { Restart(); return null; }
-                    raw.Add(b); a2 = b; state = S.ReadEnq;
-                    return null;
+                    break;
+                case S.ReadA2: a2 = b; state = S.ReadEnq; break;
                 case S.ReadEnq:
-                    if (b == Ctl.ENQ)
-                    {
-                        raw.Add(b);
-                        var f = new Frame { IsWrite = false, Address = Addr(), Raw = raw.ToArray() };
-                        Reset();
-                        return f;
-                    }
-                    if (b == Ctl.EOT) Restart();
-                    else Fail(b);
-                    return null;
-                case S.WriteA1:
-                    if (b == Ctl.EOT) { Restart(); return null; }
-                    raw.Add(b); a1 = b; state = S.WriteA2;
-                    return null;
-                case S.WriteA2:
-                    if (b == Ctl.EOT) { Restart(); return null; }
-                    raw.Add(b); a2 = b; state = S.WriteValue;
-                    return null;
+                    state = S.Idle;
+                    if (b == Ctl.ENQ) return new Frame { IsWrite = false, Address = Addr(), Raw = raw.ToArray() };
+                    break;
+                case S.WriteA1: a1 = b; state = S.WriteA2; break;
+                case S.WriteA2: a2 = b; state = S.WriteValue; break;
                 case S.WriteValue:
-                    if (b == Ctl.EOT) { Restart(); return null; }
-                    raw.Add(b);
                     if (b == Ctl.ETX) state = S.WriteBcc;
-                    else if (value.Count >= MaxValue) { Fail(b); }
                     else value.Add(b);
-                    return null;
+                    break;
                 case S.WriteBcc:
-                {
                     // Any byte is a BCC, EOT included.
-                    raw.Add(b);
-                    var f = new Frame { IsWrite = true, Address = Addr(), Value = value.ToArray(), Bcc = b, Raw = raw.ToArray() };
-                    Reset();
-                    return f;
-                }
+                    state = S.Idle;
+                    return new Frame { IsWrite = true, Address = Addr(), Value = value.ToArray(), Bcc = b, Raw = raw.ToArray() };
             }
             return null;
         }
@@ -191,17 +123,14 @@ namespace DeviceSim
         readonly LiveValues live;
         readonly string list;
         readonly string? statePath;
-        readonly string templateName;
-        string speed = "0";
 
-        public Responder(DeviceProfile dev, RegisterTable table, LiveValues live, string list, string? statePath, string templateName)
+        public Responder(DeviceProfile dev, RegisterTable table, LiveValues live, string? statePath)
         {
             this.dev = dev;
             this.table = table;
             this.live = live;
-            this.list = list;
+            this.list = table.BuildList();
             this.statePath = statePath;
-            this.templateName = templateName;
         }
 
         static byte[] Single(byte b) => new[] { b };
@@ -273,7 +202,6 @@ namespace DeviceSim
             switch (a)
             {
                 case "91":
-                    speed = text;
                     note = $"command 91 serial speed {text} (a pty has no speed: accepted) -> ACK";
                     return Single(Ctl.ACK);
                 case "67":
@@ -285,25 +213,12 @@ namespace DeviceSim
                         note = "command 68 store (no --state FILE: kept until the simulator ends) -> ACK";
                         return Single(Ctl.ACK);
                     }
-                    try
-                    {
-                        table.SaveState(statePath, dev.Name, templateName);
-                        note = $"command 68 store: table written to {statePath} -> ACK";
-                        return Single(Ctl.ACK);
-                    }
-                    catch (Exception ex)
-                    {
-                        note = $"command 68 store: cannot write {statePath}: {ex.Message} -> NAK";
-                        return Single(Ctl.NAK);
-                    }
+                    table.SaveState(statePath, dev.Name);
+                    note = $"command 68 store: table written to {statePath} -> ACK";
+                    return Single(Ctl.ACK);
                 case "08":
                     note = $"command 08 value {text} (no effect here) -> ACK";
                     return Single(Ctl.ACK);
-            }
-            if (live.IsLive(a) && !table.Has(a))
-            {
-                note = $"write {a} \"{text}\": a live value, read only -> NAK";
-                return Single(Ctl.NAK);
             }
             if (!table.Has(a))
             {
