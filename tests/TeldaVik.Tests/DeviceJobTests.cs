@@ -199,8 +199,7 @@ namespace TeldaVik.Tests
                     string status = null;
                     var msgs = Ui.Dialogs(() => Ui.Menu(form, "uploadOS60xmlToolStripMenuItem").PerformClick(), f =>
                     {
-                        var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
-                        Ui.Call(f, "pt_DragDrop", f, drop);
+                        Ui.Drop(f, "pt_DragDrop", file);
                         Ui.Get<Button>(f, "button1").PerformClick();
                         status = Ui.Get<Label>(f, "stat").Text;
                         f.Close();
@@ -232,8 +231,7 @@ namespace TeldaVik.Tests
                     {
                         foreach (string path in new[] { Path.Combine(Device.Root, "src", "fu252_clean.xml"), broken })
                         {
-                            var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
-                            Ui.Call(f, "pt_DragDrop", f, drop);
+                            Ui.Drop(f, "pt_DragDrop", path);
                             if (enabledForOther) enabledForOther = Ui.Get<Button>(f, "button1").Enabled;
                         }
                         f.Close();

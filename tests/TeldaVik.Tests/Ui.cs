@@ -148,6 +148,13 @@ namespace TeldaVik.Tests
             };
         }
 
+        /// <summary>Drops the file on a form through its drop handler, as the user's drag does.</summary>
+        public static void Drop(Form f, string handler, string path)
+        {
+            var data = new DataObject(DataFormats.FileDrop, new[] { path });
+            Call(f, handler, f, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+        }
+
         public static IEnumerable<Control> Descendants(Control c)
         {
             foreach (Control k in c.Controls)

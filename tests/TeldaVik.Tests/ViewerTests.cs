@@ -7,12 +7,6 @@ namespace TeldaVik.Tests
 {
     public class ViewerTests
     {
-        static void Drop(Form viewer, string path)
-        {
-            var data = new DataObject(DataFormats.FileDrop, new[] { path });
-            Ui.Call(viewer, "_DragDrop", viewer, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
-        }
-
         [Fact]
         public void J13_viewer_from_the_menu_lists_a_dropped_xml_and_a_par_file()
         {
@@ -26,7 +20,7 @@ namespace TeldaVik.Tests
                 DataGridView grid = Ui.Get<DataGridView>(viewer, "parView");
 
                 string xml = Path.Combine(Device.Root, "src", "fu252_clean.xml");
-                Drop(viewer, xml);
+                Ui.Drop(viewer, "_DragDrop", xml);
                 int items = System.Xml.Linq.XDocument.Load(xml).Descendants("ParameterItem").Count();
                 Assert.Equal(items, grid.Rows.Count);
                 Assert.Equal(6, grid.Columns.Count);
@@ -34,7 +28,7 @@ namespace TeldaVik.Tests
 
                 string par = Path.Combine(Path.GetTempPath(), "tv_viewer.par");
                 File.WriteAllLines(par, new[] { "Parameter file of the flow computer,x", "Flow,12,3.5,0,10,x", "a line, that, is skipped" });
-                Drop(viewer, par);
+                Ui.Drop(viewer, "_DragDrop", par);
                 Assert.Equal(5, grid.Columns.Count);
                 Assert.Equal(1, grid.Rows.Count);
                 Assert.Equal(new object[] { "12", "Flow", "3.5", "0", "10" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
