@@ -83,6 +83,9 @@ namespace TeldaVik.Tests
                     DataGridView grid = Ui.Get<DataGridView>(form, "editGrid");
                     Assert.Equal(items.Count, grid.Rows.Count);
                     Assert.Equal(items.Last().Element("Name").Value, grid.Rows[grid.Rows.Count - 1].Cells[1].Value);
+                    // the list names addresses only where they jump; the others follow by the next-address rule
+                    var registers = Ui.Get<System.Collections.Generic.List<Form1.devReg>>(form, device.ToLower() + "_register");
+                    Assert.Equal(items.Select(i => i.Element("Code").Value), registers.Select(r => r.register));
                     Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.NotNull(r.Cells[0].Value));
                     Assert.True(Ui.Get<DataGridView>(form, "conf_display").Rows.Count > 5);
                     Assert.True(Ui.Menu(form, "applySettingsToolStripMenuItem").Enabled);
@@ -90,6 +93,13 @@ namespace TeldaVik.Tests
                 }
                 finally { form.Close(); }
             }
+        }
+
+        [Fact]
+        public void Next_register_address_wraps_the_digit_into_the_first_character()
+        {
+            var next = typeof(Form1).Assembly.GetType("CustomExtensions.StringExtension").GetMethod("incMelleria");
+            Assert.Equal(new[] { "10", ":0", ";0", "B0", "A6" }, new[] { "09", "99", ":9", "A9", "A5" }.Select(a => (string)next.Invoke(null, new object[] { a })));
         }
 
         [Fact]
