@@ -11,11 +11,9 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.IO.Ports;
-using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml.Linq;
 
 namespace TeldaVik
 {
