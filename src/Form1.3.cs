@@ -772,7 +772,7 @@ namespace TeldaVik
                 trimtable_Click(null, null);
 
                 // get total count of linearisation data
-                Int64[,] linpoints = new Int64[2, 24];
+                Int64[,] linpoints = new Int64[2, 25]; // no point grid holds more than 24 rows, so the end point at index count_max fits
                 int count_max;
                 if (!a341encB)
                     count_max = linGrid.Rows.Count;

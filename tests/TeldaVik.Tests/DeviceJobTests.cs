@@ -100,7 +100,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J6_linearisation_points_reach_the_device_with_repeats_skipped()
+        public void J6_linearisation_points_reach_the_device_with_repeats_skipped_and_a_full_FU210_table()
         {
             using (var dev = new Device("A341"))
             {
@@ -119,6 +119,20 @@ namespace TeldaVik.Tests
                     Assert.Equal(0, last["F8"]);          // P5(x): cleared before
                     Assert.Equal(1, Session.Written(dev, "Linearisation Mode 1"));
                     Assert.Equal(1.5, (double)Ui.Get<DataGridView>(form, "linGrid").Rows[3].Cells[3].Value, 3);  // Q = 30 * 60 / 1200
+                }
+                finally { form.Close(); }
+            }
+            using (var dev = new Device("FU210"))
+            {
+                Form1 form = Session.Load(dev);
+                try
+                {
+                    Setup.Choose(form, 3, 1, "FM-25", 1);
+                    Ui.Get<CheckBox>(form, "linOn").Checked = true;
+                    Setup.Points(form, "linGrid", Enumerable.Range(1, 23).SelectMany(i => new double[] { i, 60 * i }).ToArray());  // all 24 rows
+                    var msgs = Ui.Dialogs(() => { Ui.Menu(form, "applySettingsToolStripMenuItem").PerformClick(); Ui.WaitLoaded(form); });
+                    Assert.Equal(23000, Session.Written(dev, "P24(X)"));
+                    Assert.Equal(new[] { "Device Register changed. Not all values were sent." }, msgs.Distinct());  // no P25 for the end point
                 }
                 finally { form.Close(); }
             }
