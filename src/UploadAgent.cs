@@ -693,9 +693,10 @@ namespace TeldaVik
                                         ParName = ParName.Replace("LINIARIZATION", "LINEARIZATION");
                                     }
                                 }
-                                // Registers are matched by their description text, and the file's
-                                // Code element is not used for addressing.
-                                var ta = dev_register.Find(x => x.regDesc == ParName);
+                                // Registers are matched by their category and description text (by the
+                                // description alone where no register has the file's category), and the
+                                // file's Code element is not used for addressing.
+                                var ta = dev_register.Exists(x => x.regCat == MIName) ? dev_register.Find(x => x.regCat == MIName && x.regDesc == ParName) : dev_register.Find(x => x.regDesc == ParName);
                                 if (ta == null)
                                 {
                                     Console.WriteLine("    >>>>>>>>>>>>>>>> REGISTER NOT FOUND <<<<<<<<<<<<<<<<");

@@ -209,6 +209,11 @@ namespace TeldaVik.Tests
                     // J12: change a value in the file and upload it
                     items.Single(p => p.Element("Name").Value == "Display Value 1").Element("Value").Value = "4321";
                     items.Single(p => p.Element("Name").Value == "Serial Number").Element("Value").Value = "7";
+                    // the A341 names its points P1(x).. in both tables: each must reach its own category's register
+                    var p1x = doc.Descendants("MenuItem").Where(m => m.Element("Name").Value.StartsWith("Linearisation "))
+                        .Select(m => m.Descendants("ParameterItem").First(p => p.Element("Name").Value == "P1(x)")).ToList();
+                    p1x[0].Element("Value").Value = "111";
+                    p1x[1].Element("Value").Value = "222";
                     doc.Save(file);
                     string status = null;
                     var msgs = Ui.Dialogs(() => Ui.Menu(form, "uploadOS60xmlToolStripMenuItem").PerformClick(), f =>
@@ -222,6 +227,9 @@ namespace TeldaVik.Tests
                     Assert.Empty(msgs);
                     Assert.Equal((string)Ui.Res("stat_success"), status);
                     Assert.Equal(4321, Session.Written(dev, "Display Value 1"));
+                    var last = Session.Writes(dev).GroupBy(w => w.Item1).ToDictionary(g => g.Key, g => g.Last().Item3);
+                    Assert.Equal(111, last["F0"]);        // Linearisation 1, P1(x)
+                    Assert.Equal(222, last["J0"]);        // Linearisation 2, P1(x)
                     Assert.DoesNotContain(Session.Writes(dev), w => w.Item2 == "Serial Number" || w.Item2 == "Reserved");
                     Assert.Contains(dev.Output, l => l.Contains("command 68 store"));
                     Assert.Equal("4321", Session.Grid(form, "Display Value 1"));
