@@ -140,13 +140,13 @@ namespace TeldaVik
             string allowedChars = "0123456789.,";   //Hier dürfen sich die zu akzeptierenden Zeichen befinden
             string temp = new string(v.Where(c => allowedChars.Contains(c)).ToArray());
 
-            temp.Replace(",", ".");
+            temp = temp.Replace(",", ".");
 
             double x = -1;
             string returnS = "";
             try
             {
-                x = Convert.ToDouble(temp);
+                x = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 // The "0" format rounds to a whole number, for example 12.6 becomes "13". On a
                 // parse failure the result is an empty string.
                 returnS = x.ToString("0");
@@ -167,12 +167,12 @@ namespace TeldaVik
 
             string allowedChars = "0123456789.,";   //Hier dürfen sich die zu akzeptierenden Zeichen befinden
             string temp = new string(v.Where(c => allowedChars.Contains(c)).ToArray());
-            temp.Replace(",", ".");
+            temp = temp.Replace(",", ".");
 
             double x = -1;
             try
             {
-                x = Convert.ToDouble(temp);         
+                x = Convert.ToDouble(temp, CultureInfo.InvariantCulture);         
             }
             catch
             {
@@ -235,9 +235,9 @@ namespace TeldaVik
                 if (foundreg != null)
                 {
                     string localized_details = "";
-                    // The German label is chosen only when the culture's display name contains
-                    // "Deutsch". Every other culture gets English.
-                    if (CP.DisplayName.Contains("Deutsch"))
+                    // The German label is chosen only for a German culture. Every other culture
+                    // gets English.
+                    if (CP.TwoLetterISOLanguageName == "de")
                     {
                         localized_details= reg.Item3;
                     }
@@ -284,12 +284,13 @@ namespace TeldaVik
             if (thisGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString().Contains(",") ||
                 thisGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString().Contains("."))
             {
-                // A decimal value is normalised to a dot, formatted with three decimals, and then
-                // has its dot removed. For example "1,5" becomes "1.5", then "1.500", then "1500".
-                // This is one thousand times the value, matching the -3 exponent used for the time
-                // registers.
+                // A decimal value is normalised to a dot, formatted with as many decimals as the
+                // row's negative exponent in findregs (three where it has none), and then has its
+                // dot removed. For example "1,5" becomes "1.5", then "1.500", then "1500" for a
+                // time register of exponent -3, and "150" for a wait time of exponent -2.
+                var scaled = findregs.Find(x => x.Item1 == (string)thisGrid.Rows[e.RowIndex].Cells[1].Value && x.Item5 < 0);
                 thisGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = thisGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString().Replace(",", ".");
-                thisGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = string.Format("{0:0.000}", System.Convert.ToDouble(thisGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value)).Replace(".",string.Empty); ;
+                thisGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = string.Format(CultureInfo.InvariantCulture, "{0:F" + (scaled != null ? -scaled.Item5 : 3) + "}", System.Convert.ToDouble(thisGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value, CultureInfo.InvariantCulture)).Replace(".",string.Empty); ;
             }
 
             if (port == null) return;

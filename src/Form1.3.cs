@@ -242,7 +242,7 @@ namespace TeldaVik
                     else
                         setRegisterValue(currentRegx.register, Convert.ToInt64(_DIV10 * Convert.ToDouble(currentFlowMeter2.qmax) * Math.Pow(10, Convert.ToDouble(decPlaces.Value))), simExport, currentRegx.regDesc);
 
-                    if (Convert.ToInt64(_DIV10 * Convert.ToDouble(ipfUPDN1.Text) * Convert.ToDouble(customAnalogVal.Text) * currentFlowMeter.kFactor / 60) > 999999)
+                    if (Convert.ToInt64(_DIV10 * Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, Convert.ToDouble(decPlaces.Value))) > 999999)
                         MessageBox.Show(Properties.Resources.warnOverflow);
                 }
                 else
@@ -879,10 +879,10 @@ namespace TeldaVik
                     if (simExport)
                         currentRegLin = new devReg { regDesc = temp_desc };
                     // Formatting with "0" rounds to a whole number, so Replace has no decimal
-                    // separator to remove and the value is the last row's flow rounded. This
-                    // always reads linGrid, also for encoder B.
+                    // separator to remove and the value is the last row's flow rounded, read from
+                    // the encoder's own grid.
                     if (currentRegLin != null)
-                        setRegisterValue(currentRegLin.register, Convert.ToInt64(Convert.ToDouble(linGrid.Rows[linGrid.Rows.Count - 1].Cells[1].Value).ToString("0").Replace(".", "")), simExport, currentRegLin.regDesc);
+                        setRegisterValue(currentRegLin.register, Convert.ToInt64(Convert.ToDouble((!a341encB ? linGrid : linGrid2).Rows[count_max - 1].Cells[1].Value).ToString("0").Replace(".", "")), simExport, currentRegLin.regDesc);
                     else
                         error();
 
@@ -992,7 +992,7 @@ namespace TeldaVik
                     currentRegLin = null;
 
                     // Base Freq (point 25)
-                    currentRegLin = a350_register.Find(delegate (devReg x) { return (x.getDesc() == "BASE FREQUENCY (HZ)"); });
+                    currentRegLin = a350_register.Find(delegate (devReg x) { return (x.getDesc() == "BASE FREQUENCY (HZ)" && x.getCat() == "MODE SPEED"); });
 
                     if (simExport)
                         currentRegLin = new devReg { regDesc = "BASE FREQUENCY (HZ)" };
@@ -1003,7 +1003,7 @@ namespace TeldaVik
 
                     // Display OCC (point 24)
                     currentRegLin = null;
-                    currentRegLin = a350_register.Find(delegate (devReg x) { return (x.getDesc() == "DISPLAY VALUE"); });
+                    currentRegLin = a350_register.Find(delegate (devReg x) { return (x.getDesc() == "DISPLAY VALUE" && x.getCat() == "MODE SPEED"); });
 
                     if (simExport)
                         currentRegLin = new devReg { regDesc = "DISPLAY VALUE" };

@@ -173,16 +173,17 @@ namespace TeldaVik
 
                 // Leaves the loop once the reply is at least 100 characters long, or unless this
                 // is a "9a" request whose reply still holds "9a". A short "9a" echo sends the
-                // request again, and this check carries no try limit.
-                if ((incData.Length >= 100) || !(incData.Contains("9a") && addr.Contains("9a"))) break;
+                // request again, up to the same four attempts as an empty reply.
+                if ((incData.Length >= 100) || !(incData.Contains("9a") && addr.Contains("9a")) || (i_try >= 4)) break;
 
             } while (true);
             
                 string ekel1 = incData;
                 string ekel2 = "\u0002";//STX[02] Start of Text
                 // Drops everything up to the STX marker plus the two characters after it. If STX
-                // is missing, IndexOf gives -1 and the cut starts at index 2 of the raw reply.
-                incData = ekel1.Substring(ekel1.IndexOf(ekel2) + ekel2.Length + 2);
+                // is missing, IndexOf gives -1 and the cut starts at index 2 of the raw reply; a
+                // reply shorter than the cut (an empty one after four attempts) leaves "".
+                incData = ekel1.Substring(Math.Min(ekel1.IndexOf(ekel2) + ekel2.Length + 2, ekel1.Length));
 
                 #endregion
 
@@ -211,7 +212,7 @@ namespace TeldaVik
                     connectedDevice = devType.devA350;
                     return "A350-28";
                 }
-                else if (incData.Contains("FU"))
+                else if (incData.Contains("FU") && !incData.Contains("FU21"))
                 {
                     this.UIThread(() =>
                     {
@@ -221,7 +222,7 @@ namespace TeldaVik
                     connectedDevice = devType.devFU252;
                     return "FU252-28";
                 }
-                else if (incData.Contains("ZU"))
+                else if (incData.Contains("ZU") || incData.Contains("FU21"))
                 {
                     this.UIThread(() =>
                     {
@@ -373,13 +374,13 @@ namespace TeldaVik
                     exportList.Add(new simReg()
                     {
                         register = addr,
-                        value = value.ToString("+0"),
+                        value = value.ToString("+0;-0"),
                         regDesc = regdesc
                     });
                 }
                 else
                 {
-                    sReg.value = value.ToString("+0");
+                    sReg.value = value.ToString("+0;-0");
                 }
                 return;
             }
@@ -493,7 +494,7 @@ namespace TeldaVik
                 }
                 if (rb != latestValue)
                 {
-                    Debugger.Break();
+                    if (Debugger.IsAttached) Debugger.Break();
                     MessageBox.Show(Properties.Resources.verifyerror);
                 }
             }
@@ -516,7 +517,7 @@ namespace TeldaVik
                     exportList.Add(new simReg()
                     {
                         register = addr,
-                        value = value.ToString("+0"),
+                        value = value.ToString("+0;-0"),
                         regDesc = regdesc
                     });
 
@@ -524,7 +525,7 @@ namespace TeldaVik
                 }
                 else
                 {
-                    sReg.value = value.ToString("+0");
+                    sReg.value = value.ToString("+0;-0");
                 }
 
                 return;
@@ -936,7 +937,7 @@ namespace TeldaVik
                 }
                 if (tmp == "")
                 {
-                    Debugger.Break();
+                    if (Debugger.IsAttached) Debugger.Break();
                     setProgressBar('r');
                     return;
                 }
@@ -949,8 +950,8 @@ namespace TeldaVik
                 if (!usbHighspeedMode)
                 {
                     // At normal baud the list can start with garbage, so it is cut to the first
-                    // '['. Without a '[' Substring(-1) throws.
-                    registerDesc_String = registerDesc_String.Substring(registerDesc_String.IndexOf('['));
+                    // '['. Without a '[' the list is kept as it came.
+                    registerDesc_String = registerDesc_String.Substring(Math.Max(registerDesc_String.IndexOf('['), 0));
                 }
 
 
@@ -1053,18 +1054,24 @@ namespace TeldaVik
                     string tmpVersion = getRegisterValue("99");
 
                     fu210OldSW = (tmpVersion.Contains("ZU21001B") || (tmpVersion.Contains("ZU21002A")));
-                    if (fu210OldSW)
+                    this.UIThread(() =>
                     {
-                        oldFirmwareToolStripMenuItem.Visible = true;
-                    }
-                    else
-                    {
-                        oldFirmwareToolStripMenuItem.Visible = false;
-                    }
+                        if (fu210OldSW)
+                        {
+                            oldFirmwareToolStripMenuItem.Visible = true;
+                        }
+                        else
+                        {
+                            oldFirmwareToolStripMenuItem.Visible = false;
+                        }
+                    });
                 }
                 else
                 {
-                    oldFirmwareToolStripMenuItem.Visible = false;
+                    this.UIThread(() =>
+                    {
+                        oldFirmwareToolStripMenuItem.Visible = false;
+                    });
                 }
 
                 #region "show elements"
