@@ -28,7 +28,7 @@ namespace TeldaVik
         bool usbHighspeedMode = false;
         bool fu210OldSW = false;
         bool saveNeeded = false;
-        // Sleep in ms, and also the ten-row count (Save as writes p10/p11 from it).
+        // Sleep in ms, and also the least register-grid row count for Apply, download and upload.
         int delay = 10;
         double _DIV10 = 1;
         int devmaxcnt_fu = 16;  // FU252 point count

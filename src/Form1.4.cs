@@ -343,9 +343,10 @@ namespace TeldaVik
 
         private void button1_Click_1(object sender, EventArgs e) // setRS232HighSpeedMode();
         {
-            // Register 91 = 6 switches the device speed first, because after the port is reopened
-            // at 38400 the old 9600 link can no longer reach it.
-            setRegisterValue("91", 6, false, "");
+            // Register 91 switches the device speed first (6 for A341 and FU252, 2 for A350 and
+            // FU210), because after the port is reopened at 38400 the old 9600 link can no longer
+            // reach it.
+            setRegisterValue("91", (connectedDevice == devType.devA350 || connectedDevice == devType.devFU210) ? 2 : 6, false, "");
             port.Close();
             port = new SerialPort(portNumberComboBox.Text, 38400, Parity.Even, dataBits: 7, stopBits: StopBits.One);
             port.Open();
@@ -597,7 +598,7 @@ namespace TeldaVik
                     // this loop happens until only 1 row of zeros is left / first row is always zero and housekeeping.
                     for (int i = 1; i < linGrid.Rows.Count; i++)
                     {
-                        if (((linGrid.Rows[i].Cells[1].Value.ToString() == "0") && linGrid.Rows[i].Cells[2].Value.ToString() == "0") || (i >= getDevMax()))
+                        if (((linGrid.Rows[i].Cells[1].Value.ToString() == "0") && linGrid.Rows[i].Cells[2].Value.ToString() == "0") || ((linGrid.Rows[i].Cells[1].Value.ToString() == "") && linGrid.Rows[i].Cells[2].Value.ToString() == "") || (i >= getDevMax()))
                         {
                             linGrid.Rows.RemoveAt(i);
                         }
@@ -609,7 +610,7 @@ namespace TeldaVik
                     for (int i = 1; i < linGrid2.Rows.Count; i++)
                     {
 
-                        if (((linGrid2.Rows[i].Cells[1].Value.ToString() == "0") && linGrid2.Rows[i].Cells[2].Value.ToString() == "0") || (i >= getDevMax()))
+                        if (((linGrid2.Rows[i].Cells[1].Value.ToString() == "0") && linGrid2.Rows[i].Cells[2].Value.ToString() == "0") || ((linGrid2.Rows[i].Cells[1].Value.ToString() == "") && linGrid2.Rows[i].Cells[2].Value.ToString() == "") || (i >= getDevMax()))
                         {
                             linGrid2.Rows.RemoveAt(i);
                         }
@@ -644,7 +645,7 @@ namespace TeldaVik
                     // this loop happens until only 1 row of zeros is left / first row is always zero and housekeeping.
                     for (int i = 1; i < linGrid.Rows.Count; i++)
                     {
-                        if (((linGrid.Rows[i].Cells[1].Value.ToString() == "0") && linGrid.Rows[i].Cells[2].Value.ToString() == "0") || (i >= getDevMax()))
+                        if (((linGrid.Rows[i].Cells[1].Value.ToString() == "0") && linGrid.Rows[i].Cells[2].Value.ToString() == "0") || ((linGrid.Rows[i].Cells[1].Value.ToString() == "") && linGrid.Rows[i].Cells[2].Value.ToString() == "") || (i >= getDevMax()))
                         {
                             linGrid.Rows.RemoveAt(i);
                         }
@@ -669,7 +670,7 @@ namespace TeldaVik
                 {
                     for (int i = 1; i < linGrid2.Rows.Count; i++)
                     {
-                        if (((linGrid2.Rows[i].Cells[1].Value.ToString() == "0") && linGrid2.Rows[i].Cells[2].Value.ToString() == "0") || (i >= getDevMax()))
+                        if (((linGrid2.Rows[i].Cells[1].Value.ToString() == "0") && linGrid2.Rows[i].Cells[2].Value.ToString() == "0") || ((linGrid2.Rows[i].Cells[1].Value.ToString() == "") && linGrid2.Rows[i].Cells[2].Value.ToString() == "") || (i >= getDevMax()))
                         {
                             linGrid2.Rows.RemoveAt(i);
                         }

@@ -78,11 +78,11 @@ namespace TeldaVik
                                  new XElement("x", linGrid.Rows.Count >= 9 ? linGrid.Rows[8].Cells[1].Value : 0),
                                  new XElement("y", linGrid.Rows.Count >= 9 ? linGrid.Rows[8].Cells[2].Value : 0)),
                             new XElement("p10",
-                                 new XElement("x", linGrid.Rows.Count >= delay ? linGrid.Rows[9].Cells[1].Value : 0),
-                                 new XElement("y", linGrid.Rows.Count >= delay ? linGrid.Rows[9].Cells[2].Value : 0)),
+                                 new XElement("x", linGrid.Rows.Count >= 10 ? linGrid.Rows[9].Cells[1].Value : 0),
+                                 new XElement("y", linGrid.Rows.Count >= 10 ? linGrid.Rows[9].Cells[2].Value : 0)),
                             new XElement("p11",
-                                 new XElement("x", linGrid.Rows.Count >= 11 ? linGrid.Rows[delay].Cells[1].Value : 0),
-                                 new XElement("y", linGrid.Rows.Count >= 11 ? linGrid.Rows[delay].Cells[2].Value : 0)),
+                                 new XElement("x", linGrid.Rows.Count >= 11 ? linGrid.Rows[10].Cells[1].Value : 0),
+                                 new XElement("y", linGrid.Rows.Count >= 11 ? linGrid.Rows[10].Cells[2].Value : 0)),
                             new XElement("p12",
                                  new XElement("x", linGrid.Rows.Count >= 12 ? linGrid.Rows[11].Cells[1].Value : 0),
                                  new XElement("y", linGrid.Rows.Count >= 12 ? linGrid.Rows[11].Cells[2].Value : 0)),
@@ -411,9 +411,9 @@ namespace TeldaVik
             }
             liveLabelMid2.Text = unit;
 
-            // Unlike setLiveBar, there is no zero check here. A full scale of 0 gives an infinite
-            // or NaN quotient, and Convert.ToInt32 then throws OverflowException, which the
-            // timer's FormatException handler does not catch.
+            // As in setLiveBar, a zero full scale keeps the bar at its previous value: the
+            // quotient would be infinite or NaN, and Convert.ToInt32 would throw.
+            if (maxval == 0) return;
             int result = Convert.ToInt32(Math.Round(currentval / maxval * 100.0));
             result = Math.Max(-100, result);
             result = Math.Min(100, result);

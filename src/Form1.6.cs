@@ -35,6 +35,7 @@ namespace TeldaVik
             // including closing the popup, ends the export with nothing saved.
             if (newSavePopup.FormResult != "ok")
             {
+                newSavePopup.Dispose();
                 return;
             }
             // The file name is cleared first so that cancelling the save dialog leaves it empty.
@@ -371,11 +372,11 @@ namespace TeldaVik
 
                 // An existing file at the chosen path is overwritten.
                 xmlOut.Save(saveXML.FileName);
-
-                // The popup is disposed only here, after its operator and comment texts have been
-                // read for the project block.
-                newSavePopup.Dispose();
             }
+
+            // The popup is disposed once its operator and comment texts have been read for the
+            // project block, or the save dialog was cancelled.
+            newSavePopup.Dispose();
 
         }
     }

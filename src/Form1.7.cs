@@ -253,7 +253,7 @@ namespace TeldaVik
 
             // Inset by 2 pixels so the 2-pixel outline stays inside the control's bounds.
             path = RoundRect.Create(2, 2, control_width - 4, control_height - 4, 3);
-            e.Graphics.DrawPath(new Pen(Brushes.Black, 2), path);
+            using (Pen pen = new Pen(Brushes.Black, 2)) e.Graphics.DrawPath(pen, path);
         }
 
         private void InitializeComponent()
@@ -279,7 +279,7 @@ namespace TeldaVik
 
             GraphicsPath path;
             path = RoundRect.Create(0, 0, control_width, control_height, 6);
-            e.Graphics.FillPath(new SolidBrush(Color.FromArgb(38, 38, 38)), path);
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(38, 38, 38))) e.Graphics.FillPath(brush, path);
 
             path = RoundRect.Create(0, 9 * control_height / 12, control_width, control_height - 9 * control_height / 12, 3);
             e.Graphics.FillPath(Brushes.DarkGray, path);
@@ -295,19 +295,19 @@ namespace TeldaVik
             p.Add(new Point(7 * control_width / 10, control_height - 20));
             p.Add(new Point(0, control_height - 20));
 
-            e.Graphics.FillPolygon(new SolidBrush(Color.FromArgb(255, 0, 77)), p.ToArray());
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(255, 0, 77))) e.Graphics.FillPolygon(brush, p.ToArray());
 
             // Display top is h/18 + 5 and its height 5h/6 - 26; with height 120 that is y = 11 and
             // height 74, ending at 85, just above the band at 90.
             path = RoundRect.Create(control_width / 20, control_height / 18 + 5, control_width - 2 * control_width / 20, 5 * control_height / 6 - 20 -6, 6);
-            e.Graphics.FillPath(new SolidBrush(Color.FromArgb(55, 55, 55)), path);
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(55, 55, 55))) e.Graphics.FillPath(brush, path);
 
             path = RoundRect.Create(2, 2, control_width - 4, control_height - 4, 3);
-            e.Graphics.DrawPath(new Pen(Brushes.Black, 5), path);
+            using (Pen pen = new Pen(Brushes.Black, 5)) e.Graphics.DrawPath(pen, path);
 
             // Second outline traces the band's top edge and is drawn after the outer frame.
             path = RoundRect.Create(2, 9 * control_height / 12 - 2, control_width - 2, control_height - 9 * control_height/ 12 - 2, 3);
-            e.Graphics.DrawPath(new Pen(Brushes.Black, 3), path);
+            using (Pen pen = new Pen(Brushes.Black, 3)) e.Graphics.DrawPath(pen, path);
         }
 
         private void InitializeComponent()
@@ -445,31 +445,33 @@ namespace TeldaVik
                     // Six comma-separated fields make a row, two fields give the comment, and
                     // lines with any other count are skipped, including rows whose values contain
                     // a comma.
-                    StreamReader myFile = File.OpenText(fp);
-
-                    string line = myFile.ReadLine();
-                    while (line != null)
+                    // The reader is closed when reading ends, also on an error.
+                    using (StreamReader myFile = File.OpenText(fp))
                     {
-                        string[] val = line.Split(',');
-
-                        // Fields map out of order and field 5 is not shown: "Flow,12,3.5,0,10,x"
-                        // becomes Index 12, Register Name Flow, Value 3.5, Min 0, Max 10.
-                        if (val.Count()==6)
-                            parView.Rows.Add(new Object[] { val[1], val[0], val[2], val[3], val[4] });
-                        else if (val.Count()==2)
+                        string line = myFile.ReadLine();
+                        while (line != null)
                         {
-                            // The comment is the first field from character 30 on, and a later
-                            // two-field line overwrites it; a shorter first field throws, and the
-                            // empty catch ends reading with the rows so far kept.
-                            textBox1.Text = val[0].Substring(30);
+                            string[] val = line.Split(',');
+
+                            // Fields map out of order and field 5 is not shown: "Flow,12,3.5,0,10,x"
+                            // becomes Index 12, Register Name Flow, Value 3.5, Min 0, Max 10.
+                            if (val.Count()==6)
+                                parView.Rows.Add(new Object[] { val[1], val[0], val[2], val[3], val[4] });
+                            else if (val.Count()==2)
+                            {
+                                // The comment is the first field from character 30 on, and a later
+                                // two-field line overwrites it; a shorter first field throws, and the
+                                // catch ends reading with the rows so far kept.
+                                textBox1.Text = val[0].Substring(30);
+                            }
+                            line = myFile.ReadLine();
                         }
-                        line = myFile.ReadLine();
                     }
 
                 }
                 catch
                 {
-
+                    MessageBox.Show("error");
                 }
             }
             else
