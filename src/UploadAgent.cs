@@ -104,6 +104,11 @@ namespace TeldaVik
                     string dname = ((from x in XDocument.Load(pathtext.Text).Element("Data").Element("UnitInfoList").Elements("UnitInfoItem")
                                      where x.Element("Name").Value == "Unit"
                                      select x.Element("Value")).SingleOrDefault()).Value;
+                    // A file chosen earlier counts no more: upload and preview wait for this
+                    // one's check.
+                    match = false;
+                    button1.Enabled = false;
+                    prev.Enabled = false;
 
                     /**************************** A341 **********************/
                     if (dname.Contains("SD340"))
@@ -194,9 +199,27 @@ namespace TeldaVik
                 pathtext.Text = openFileDialog1.FileName;
                 if(File.Exists(pathtext.Text))
                 {
-                    string dname = ((from x in XDocument.Load(pathtext.Text).Element("Data").Element("UnitInfoList").Elements("UnitInfoItem")
-                    where x.Element("Name").Value == "Unit"
-                    select x.Element("Value")).SingleOrDefault()).Value;
+                    string dname;
+                    // A file chosen earlier counts no more: upload and preview wait for this
+                    // one's check.
+                    match = false;
+                    button1.Enabled = false;
+                    prev.Enabled = false;
+                    try
+                    {
+                        dname = ((from x in XDocument.Load(pathtext.Text).Element("Data").Element("UnitInfoList").Elements("UnitInfoItem")
+                        where x.Element("Name").Value == "Unit"
+                        select x.Element("Value")).SingleOrDefault()).Value;
+                    }
+                    catch
+                    {
+                        // A malformed file, or one without the Unit item, is refused as a
+                        // dropped one is.
+                        pathtext.Text = "invalid";
+                        fileok = false;
+                        MessageBox.Show(Resources.filedoesnotexist);
+                        return;
+                    }
 
                     /**************************** A341 **********************/
                     if (dname.Contains("SD340"))
@@ -275,9 +298,9 @@ namespace TeldaVik
             }
 
             // A write frame is EOT, "11", STX, the two address characters, the value with a forced
-            // sign and ETX, followed by one checksum character. The "+0" format always emits a
+            // sign and ETX, followed by one checksum character. The "+0;-0" format always emits a
             // sign, so 5 is sent as "+5" and -3 as "-3".
-            string messageL = Convert.ToChar(4).ToString() + "11" + Convert.ToChar(2).ToString() + addr.Substring(0, 1) + addr.Substring(1, 1) + value.ToString("+0") + Convert.ToChar(3).ToString();
+            string messageL = Convert.ToChar(4).ToString() + "11" + Convert.ToChar(2).ToString() + addr.Substring(0, 1) + addr.Substring(1, 1) + value.ToString("+0;-0") + Convert.ToChar(3).ToString();
             // The checksum is the XOR of every character after EOT, "11" and STX, up to and
             // including ETX. For address "12" and value 5 it is '1' ^ '2' ^ '+' ^ '5' ^ ETX.
             string xorstringL = messageL.Substring(4);
@@ -398,12 +421,12 @@ namespace TeldaVik
             /* accept (and process) only these characters as input */
             string allowedChars = "0123456789.,";
             string vx = new string(v.Where(c => allowedChars.Contains(c)).ToArray());
-            vx.Replace(",", ".");
+            vx = vx.Replace(",", ".");
             double vv = -1;
             string ret = "";
             try
             {
-                vv = Convert.ToDouble(vx);
+                vv = Convert.ToDouble(vx, System.Globalization.CultureInfo.InvariantCulture);
                 ret = vv.ToString("0");
             }
             catch
@@ -525,7 +548,8 @@ namespace TeldaVik
         string s = Convert.ToChar(2).ToString();
         // The value starts two characters after STX, which skips the echoed address. ETX is
         // already consumed by ReadTo and is not part of messageL.
-        string value_raw = t.Substring(t.IndexOf(s) + s.Length + 2);
+        // An empty reply, or one too short for the cut, leaves "".
+        string value_raw = t.Substring(Math.Min(t.IndexOf(s) + s.Length + 2, t.Length));
 
             // Register "98" identifies the unit. Its reply also resets connectedDevice, and this
             // changes the FU252 delays and the highspeed setting used after it.
@@ -547,7 +571,7 @@ namespace TeldaVik
                     connectedDevice = devType.devA350;
                     return "A350-28";
                 }
-                else if (value_raw.Contains("FU"))
+                else if (value_raw.Contains("FU") && !value_raw.Contains("FU21"))
                 {
                     this.UIThread(delegate
                     {
@@ -555,7 +579,7 @@ namespace TeldaVik
                     connectedDevice = devType.devFU252;
                     return "FU252-28";
                 }
-                else if (value_raw.Contains("ZU"))
+                else if (value_raw.Contains("ZU") || value_raw.Contains("FU21"))
                 {
                     this.UIThread(delegate
                     {
@@ -724,7 +748,7 @@ namespace TeldaVik
                                         }
                                     } while (trials++ < 7 && !okflag);
 
-                                    if (trials >= 7)
+                                    if (!okflag)
                                     {
                                         errors++;
                                         Console.WriteLine("    > ERROR!");
@@ -759,6 +783,8 @@ namespace TeldaVik
                 {
                     MessageBox.Show("Transmission Error!\n 1. Check if software versions match.\n 2. Check connection (Port is closed).");
                     stat.Text = Resources.stat_error;
+                    // back to idle (100), so that files can be dropped again
+                    setProgressBar('r');
                 }
             }
             else
