@@ -112,11 +112,21 @@ namespace TeldaVik.Tests
                 Ui.Get<TrackBar>(form, "decPlaces").Value = 2;
                 Ui.Get<CheckBox>(form, "linOn").Checked = true;
                 Setup.Points(form, "linGrid", 10, 600, 10, 600, 30, 1200);
+                DataGridView grid = Ui.Get<DataGridView>(form, "linGrid");
+                grid.Rows[4].Cells[1].Value = grid.Rows[4].Cells[2].Value = "";   // as a tab-only pasted line leaves them
+                grid.Rows[5].Cells[1].Value = grid.Rows[5].Cells[2].Value = "";
+                Ui.Get<ToolStripButton>(form, "trimtable").PerformClick();
+                Assert.Equal(4, grid.Rows.Count);     // the zero row and three points
                 var v = Setup.Computed(form);
                 Assert.Equal("+50", v["P2(x)"]);       // 100 * 60 * 10 / 1200, twice: the repeat is skipped
                 Assert.Equal("+150", v["P3(x)"]);      // the third row moves up to P3
                 Assert.Equal("+999999", v["P4(x)"]);   // closing 100% point
 
+                Ui.Get<CheckBox>(form, "encBCheck").Checked = true;
+                Ui.Get<ComboBox>(form, "fmSelect2").SelectedIndex = 0;
+                Ui.Get<ToolStripButton>(form, "restorerows2").PerformClick();     // the Apply above trimmed it to its zero row
+                Setup.Points(form, "linGrid2", 20, 600);
+                Assert.Equal("+20", Setup.Computed(form, true)["Input Value 2"]);   // the last flow of encoder B's own table
             }
             finally { form.Close(); }
 

@@ -26,6 +26,9 @@ namespace TeldaVik.Tests
                     Assert.Equal("Disconnect", btn.Text);
                     Assert.Equal(pings + 1, dev.Output.Count(l => l.Contains("read 98")));
 
+                    Ui.Get<Button>(form, "button1").PerformClick();     // the high-speed test sends the A350's speed code
+                    Ui.WaitUntil(() => dev.Output.Any(l => l.Contains("command 91 serial speed 2 ")), 5000);
+
                     btn.PerformClick();
                     Assert.Equal("Connect", btn.Text);
                     Assert.False(Ui.Get<System.IO.Ports.SerialPort>(form, "port").IsOpen);

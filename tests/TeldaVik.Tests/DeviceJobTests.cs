@@ -24,7 +24,10 @@ namespace TeldaVik.Tests
                 Form1 form = Session.Load(dev);
                 try
                 {
-                    Assert.Empty(Ui.Dialogs(() => EditCell(form, "Sampling Time 1", "1,5")));
+                    var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    try { Assert.Empty(Ui.Dialogs(() => EditCell(form, "Sampling Time 1", "1,5"))); }
+                    finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
                     Assert.Equal(1500, Session.Written(dev, "Sampling Time 1"));
                     Assert.Equal("1500", Session.Grid(form, "Sampling Time 1"));
                     Assert.Contains(dev.Output, l => l.Contains("read A3"));
@@ -148,7 +151,7 @@ namespace TeldaVik.Tests
                 Form1 form = Session.Load(dev);
                 try
                 {
-                    EditCell(form, "WAIT TIME (S)", "345");
+                    EditCell(form, "WAIT TIME (S)", "3,45");     // seconds; the register counts 10^-2 s
                     Ui.Dialogs(() => Ui.Menu(form, "saveEEPROMToolstrip").PerformClick());
                     Assert.Contains(dev.Output, l => l.Contains("command 68 store"));
                 }
@@ -181,6 +184,17 @@ namespace TeldaVik.Tests
                 }
                 finally { form.Close(); }
             }
+            using (var dev = new Device("A350"))
+            {
+                Form1 form = Session.Load(dev);
+                try
+                {
+                    EditCell(form, "DISPLAY VALUE", "0");     // the full scale of both bars
+                    Ui.Call(form, "liveTimer_Tick", null, System.EventArgs.Empty);
+                    Assert.Equal("0", Ui.Get<Label>(form, "liveLabelRight2").Text);
+                }
+                finally { form.Close(); }
+            }
         }
 
         [Fact]
@@ -209,6 +223,7 @@ namespace TeldaVik.Tests
                     // J12: change a value in the file and upload it
                     items.Single(p => p.Element("Name").Value == "Display Value 1").Element("Value").Value = "4321";
                     items.Single(p => p.Element("Name").Value == "Serial Number").Element("Value").Value = "7";
+                    items.Single(p => p.Element("Name").Value == "Display Value 2").Element("Value").Value = "-5";
                     // the A341 names its points P1(x).. in both tables: each must reach its own category's register
                     var p1x = doc.Descendants("MenuItem").Where(m => m.Element("Name").Value.StartsWith("Linearisation "))
                         .Select(m => m.Descendants("ParameterItem").First(p => p.Element("Name").Value == "P1(x)")).ToList();
@@ -227,6 +242,7 @@ namespace TeldaVik.Tests
                     Assert.Empty(msgs);
                     Assert.Equal((string)Ui.Res("stat_success"), status);
                     Assert.Equal(4321, Session.Written(dev, "Display Value 1"));
+                    Assert.Equal(-5, Session.Written(dev, "Display Value 2"));
                     var last = Session.Writes(dev).GroupBy(w => w.Item1).ToDictionary(g => g.Key, g => g.Last().Item3);
                     Assert.Equal(111, last["F0"]);        // Linearisation 1, P1(x)
                     Assert.Equal(222, last["J0"]);        // Linearisation 2, P1(x)
@@ -251,16 +267,18 @@ namespace TeldaVik.Tests
                     bool enabledForOther = true;
                     var msgs = Ui.Dialogs(() => Ui.Menu(form, "uploadOS60xmlToolStripMenuItem").PerformClick(), f =>
                     {
+                        if (!(f is UploadAgent)) { Ui.FileAnswer(broken)(f); return; }
                         foreach (string path in new[] { Path.Combine(Device.Root, "src", "fu252_clean.xml"), broken })
                         {
                             Ui.Drop(f, "pt_DragDrop", path);
                             if (enabledForOther) enabledForOther = Ui.Get<Button>(f, "button1").Enabled;
                         }
+                        Ui.Get<Button>(f, "button2").PerformClick();    // the same file picked in the open dialog
                         f.Close();
                     });
                     Ui.WaitLoaded(form);
                     Assert.False(enabledForOther);
-                    Assert.Equal(new[] { (string)Ui.Res("filedoesnotexist") }, msgs);
+                    Assert.Equal(new[] { (string)Ui.Res("filedoesnotexist"), (string)Ui.Res("filedoesnotexist") }, msgs);
                     Assert.Empty(Session.Writes(dev));
                 }
                 finally { form.Close(); }

@@ -33,6 +33,7 @@ namespace TeldaVik.Tests
                 Assert.Equal(1, grid.Rows.Count);
                 Assert.Equal(new object[] { "12", "Flow", "3.5", "0", "10" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
                 Assert.Equal("puter", Ui.Get<TextBox>(viewer, "textBox1").Text);
+                using (File.Open(par, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }   // the viewer no longer holds the file
             }
             finally
             {
