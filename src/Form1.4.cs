@@ -312,8 +312,9 @@ namespace TeldaVik
         }
 
         /// <summary>
-        /// Sets the Value of the single ParameterItem whose Name equals registerName. No match or
-        /// several matches make Single throw; this is caught and the document comes back unchanged.
+        /// Sets the Value of the first ParameterItem whose Name equals registerName (the A341 names
+        /// its points in both tables; the first is encoder A's). No match makes First throw; this
+        /// is caught and the document comes back unchanged.
         /// </summary>
         private XDocument replaceParameterXML(XDocument xmlFile, string registerName, string newValue)
         {
@@ -327,7 +328,7 @@ namespace TeldaVik
                     .Descendants("ParameterItems")
                     .Descendants("ParameterItem")
                     .Where(me => me.Element("Name").Value == registerName)
-                    .Single();
+                    .First();
 
                 if (itemToReplace != null)
                 {

@@ -461,7 +461,7 @@ namespace TeldaVik
                             {
                                 // The comment is the first field from character 30 on, and a later
                                 // two-field line overwrites it; a shorter first field throws, and the
-                                // catch ends reading with the rows so far kept.
+                                // catch ends reading with a message and the rows so far kept.
                                 textBox1.Text = val[0].Substring(30);
                             }
                             line = myFile.ReadLine();

@@ -70,6 +70,8 @@ namespace TeldaVik.Tests
             try
             {
                 Setup.Choose(form, 0, 2, "FM-25", 3);
+                Ui.Get<CheckBox>(form, "linOn").Checked = true;
+                Setup.Points(form, "linGrid", 1000, 600);     // the table writes its last flow as Input Value 1: 1000 as without it
                 var msgs = Ui.Dialogs(() => Ui.Menu(form, "experimentalExportSpecialXMLToolStripMenuItem").PerformClick(), f =>
                 {
                     if (f is SaveCommentPopup)
@@ -88,6 +90,7 @@ namespace TeldaVik.Tests
             Func<string, string> value = name => doc.Descendants("ParameterItem").Single(p => p.Element("Name").Value == name).Element("Value").Value;
             Assert.Equal("+1000", value("Input Value 1"));       // 3 * 25 * 800 / 60
             Assert.Equal("+3", value("Analogue Format"));        // 0-20 mA is 3 on the A341
+            Assert.Equal("+100", doc.Descendants("ParameterItem").First(p => p.Element("Name").Value == "P2(x)").Element("Value").Value);   // 60 * 1000 / 600 in encoder A's table, the first of the two
             string block = doc.Root.Element("Infolist").Element("Comment").Value;
             Assert.StartsWith("[file]", block);
             Assert.Contains("pump 3", block);
