@@ -796,7 +796,7 @@ namespace TeldaVik
                     Int64 i_offset_xvalue = -1; // -1 since xvalue mod10 won't give -1 anyway
 
                     // clearing out registers
-                    if (!simExport) clearLinpoints(devType.devA341);
+                    if (!simExport) clearLinpoints(devType.devA341, a341encB);
 
                     // get all registers
                     for (int i = 0; i <= count_max; i++) // count_max: last point is always 100% for both flow and analog amount

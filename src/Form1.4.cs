@@ -47,9 +47,10 @@ namespace TeldaVik
         /// <summary>
         /// Writes 0 to every "P&lt;i&gt;" X and Y register up to getDevMax() for the given type.
         /// FU252 and A341 use lower-case "(x)"/"(y)" names, while FU210 and A350 use "(X)"/"(Y)". A
-        /// name that is not found gives one message box per missing register.
+        /// name that is not found gives one message box per missing register. a341encB picks the
+        /// A341's second table, as in applySettings.
         /// </summary>
-        private void clearLinpoints(devType type)
+        private void clearLinpoints(devType type, bool a341encB = false)
         {
             if (type == devType.devFU252)
             {
@@ -121,9 +122,9 @@ namespace TeldaVik
 
                     devReg match;
                     match = null;
-                    // With the second encoder on, the A341 list holds each point name twice;
-                    // FindLast picks the second set, and Find picks the first.
-                    match = encBCheck.Checked ? a341_register.FindLast(x => x.getDesc() == RegisterNameLinX) : a341_register.Find(x => x.getDesc() == RegisterNameLinX);
+                    // The A341 list holds each point name twice; encoder B's pass clears the second
+                    // set (FindLast), encoder A's the first (Find), as applySettings writes them.
+                    match = a341encB ? a341_register.FindLast(x => x.getDesc() == RegisterNameLinX) : a341_register.Find(x => x.getDesc() == RegisterNameLinX);
                     if (match != null)
                     {
                         setRegisterValue(match.register, 0, false, "");
@@ -133,7 +134,7 @@ namespace TeldaVik
                         error();
                     }
                     
-                    match = encBCheck.Checked ? a341_register.FindLast(x => x.getDesc() == RegisterNameLinY) : a341_register.Find(x => x.getDesc() == RegisterNameLinY);
+                    match = a341encB ? a341_register.FindLast(x => x.getDesc() == RegisterNameLinY) : a341_register.Find(x => x.getDesc() == RegisterNameLinY);
                     if (match != null)
                     {
                         setRegisterValue(match.register, 0, false, "");

@@ -197,14 +197,14 @@ namespace TeldaVik
                 // The project data is built as a small XML tree and then serialised. Every angle
                 // bracket is turned into a square bracket so the whole block can sit as plain text
                 // inside the template's Comment element. The operator, comment and configBox texts
-                // have their angle brackets removed first, so user text never produces square
-                // brackets that look like markup when the block is read back. For example, an
-                // operator text of "a<b>" is stored as "ab".
+                // have their angle and square brackets removed first, so user text never produces
+                // square brackets that look like markup when the block is read back. For example,
+                // an operator text of "a<b>[c]" is stored as "abc".
                 line = new XDocument(new XElement("file",
                         new XElement("name", "TELDANO EasyLoader Project File"),
                         new XElement("date", DateTime.Now.ToString()),
-                        new XElement("operator", newSavePopup.operatorText.Replace("<","").Replace(">","")),
-                        new XElement("comment", newSavePopup.commentText.Replace("<", "").Replace(">", "")),
+                        new XElement("operator", newSavePopup.operatorText.Replace("<","").Replace(">","").Replace("[", "").Replace("]", "")),
+                        new XElement("comment", newSavePopup.commentText.Replace("<", "").Replace(">", "").Replace("[", "").Replace("]", "")),
                         new XElement("devSel", dropdownDevSelect.SelectedIndex),
                         new XElement("anSel", anSelect.SelectedIndex),
                         new XElement("fmSelect", fmSelect.SelectedIndex),
@@ -220,7 +220,7 @@ namespace TeldaVik
                         new XElement("biDir", vorzeichenOn.Checked),
                         new XElement("decPlaces", decPlaces.Value),
                         new XElement("colorSelect", colorSelect.SelectedIndex),
-                        new XElement("configBox", configBox.Text.Replace("<", "").Replace(">", "")),
+                        new XElement("configBox", configBox.Text.Replace("<", "").Replace(">", "").Replace("[", "").Replace("]", "")),
                         new XElement("p01",
                             new XElement("x", linGrid.Rows.Count >= 1 ? linGrid.Rows[0].Cells[1].Value : 0),
                             new XElement("y", linGrid.Rows.Count >= 1 ? linGrid.Rows[0].Cells[2].Value : 0)),

@@ -114,12 +114,15 @@ namespace TeldaVik.Tests
                     Ui.Get<TrackBar>(form, "decPlaces").Value = 2;
                     Ui.Get<CheckBox>(form, "linOn").Checked = true;
                     Setup.Points(form, "linGrid", 10, 600, 10, 600, 30, 1200);
+                    Ui.Get<CheckBox>(form, "encBCheck").Checked = true;      // its own pass for the second table
+                    Ui.Get<ComboBox>(form, "fmSelect2").SelectedIndex = 0;
+                    Setup.Points(form, "linGrid2", 20, 600);
                     Assert.Empty(Ui.Dialogs(() => { Ui.Menu(form, "applySettingsToolStripMenuItem").PerformClick(); Ui.WaitLoaded(form); }));
                     var last = Session.Writes(dev).GroupBy(w => w.Item1).ToDictionary(g => g.Key, g => g.Last().Item3);
                     Assert.Equal(50, last["F2"]);         // P2(x)
                     Assert.Equal(150, last["F4"]);        // P3(x): the repeated row is skipped
                     Assert.Equal(999999, last["F6"]);     // P4(x): the closing point
-                    Assert.Equal(0, last["F8"]);          // P5(x): cleared before
+                    Assert.Equal(0, last["F8"]);          // P5(x): cleared before, by encoder A's own pass
                     Assert.Equal(1, Session.Written(dev, "Linearisation Mode 1"));
                     Assert.Equal(1.5, (double)Ui.Get<DataGridView>(form, "linGrid").Rows[3].Cells[3].Value, 3);  // Q = 30 * 60 / 1200
                 }

@@ -77,7 +77,7 @@ namespace TeldaVik.Tests
                     if (f is SaveCommentPopup)
                     {
                         Ui.Get<TextBox>(f, "opBox").Text = "Anna";
-                        Ui.Get<TextBox>(f, "comBox").Text = "pump <3>";
+                        Ui.Get<TextBox>(f, "comBox").Text = "pump <3> [A]";
                         Ui.Get<Button>(f, "saveBtnForm2").PerformClick();
                     }
                     else Ui.FileAnswer(path)(f);
