@@ -10,7 +10,7 @@ namespace CustomExtensions
         /// <summary>
         /// Next register address: "09" -> "10", "99" -> ":0", ":9" -> ";0", "A9" -> "B0".
         /// </summary>
-        public static string incMelleria(this string addr)
+        public static string incRegister(this string addr)
         {
             char first = addr[0];
             char second = addr[1];

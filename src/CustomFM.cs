@@ -1,7 +1,7 @@
 /*
  * Dialog for the *CUSTOM* flow meter: shows qmax and k-factor, and on OK hands the parsed numbers
- * back through in_maxq and in_kfct with acctepted set. A non-number is refused and nothing is
- * taken. Cancel (or closing the window) leaves acctepted as it was; the caller sets it to false
+ * back through in_maxq and in_kfct with accepted set. A non-number is refused and nothing is
+ * taken. Cancel (or closing the window) leaves accepted as it was; the caller sets it to false
  * before ShowDialog.
  */
 using System;
@@ -15,7 +15,7 @@ namespace TeldaVik
         /* Rückgabewerte an den Aufrufer (Form1.fmSelect_SelectedIndexChanged) */
         public double in_maxq;
         public double in_kfct;
-        public bool acctepted;
+        public bool accepted;
 
         public CustomFM(double maxq, double kfac)
         {
@@ -46,7 +46,7 @@ namespace TeldaVik
             if (!entriesValid()) return;
             in_maxq = q;
             in_kfct = k;
-            acctepted = true;
+            accepted = true;
             this.DialogResult = DialogResult.OK;
             Close();
         }

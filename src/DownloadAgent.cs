@@ -240,13 +240,13 @@ namespace TeldaVik
 
             string messageL = "";
             int readtrials = 0;
-            string unconverted_value_register;
+            string query;
 
             do
             {
                 messageL = "";
                 // EOT, "11", the two address characters and ENQ - no STX, no checksum.
-                unconverted_value_register = Convert.ToChar(4).ToString() + "11" + addr.Substring(0, 1) + addr.Substring(1, 1) + Convert.ToChar(5).ToString();
+                query = Convert.ToChar(4).ToString() + "11" + addr.Substring(0, 1) + addr.Substring(1, 1) + Convert.ToChar(5).ToString();
                 if (connectedDevice == devType.devFU252)
                 {
                     /* sadly, we need to put this delay in (FU252) */
@@ -255,7 +255,7 @@ namespace TeldaVik
                 try
                 {
                     port.ReadExisting(); /* clear input buffer */
-                    port.Write(unconverted_value_register);
+                    port.Write(query);
                 }
                 catch (System.InvalidOperationException)
                 {

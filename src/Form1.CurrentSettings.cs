@@ -211,7 +211,7 @@ namespace TeldaVik
 
             // This is set when the decimal-places row is reached and carries over to later rows in
             // the same pass. It stays 1 if the device has no such register.
-            double mutltip = 1;
+            double multip = 1;
             foreach (Tuple<string, string, string, string,int> reg in findregs)
             {
                 string registerDesc = reg.Item1;
@@ -250,7 +250,7 @@ namespace TeldaVik
                         // With 2 decimal places the factor is 10^-2 = 0.01, so a raw display value
                         // of 12345 is shown as 123.45. If the value cannot be parsed, cleanupValue
                         // returns -1, which gives a factor of 10.
-                        mutltip = 1*System.Convert.ToDouble(Math.Pow(10, -cleanupValue(getRegisterValue(foundreg.register, false, ""))));
+                        multip = 1*System.Convert.ToDouble(Math.Pow(10, -cleanupValue(getRegisterValue(foundreg.register, false, ""))));
                     }
 
                     double usedmultip=1;
@@ -258,7 +258,7 @@ namespace TeldaVik
                     // uses 1.
                     if (registerDesc.Contains("Display Value 1") || registerDesc.Contains("DISPLAY VALUE"))
                     {
-                        usedmultip = mutltip;
+                        usedmultip = multip;
                     }
 
                     conf_display.Rows.Add(new object[] {
@@ -366,9 +366,9 @@ namespace TeldaVik
                   double kfac = flowMeterList.Find(x => x.getName().Contains("*CUSTOM*")).kFactor;
 
                   CustomFM customForm = new CustomFM(maxq, kfac);
-                  customForm.acctepted = false;
+                  customForm.accepted = false;
                   customForm.ShowDialog();
-                  if (customForm.acctepted == true)
+                  if (customForm.accepted == true)
                   {//übernahme
                       // Every list entry whose name contains "*CUSTOM*" receives the accepted
                       // values.
@@ -419,9 +419,9 @@ namespace TeldaVik
                     double kfac = flowMeterList.Find(x => x.getName().Contains("*CUSTOM*")).kFactor;
 
                     CustomFM customForm = new CustomFM(maxq, kfac);
-                    customForm.acctepted = false;
+                    customForm.accepted = false;
                     customForm.ShowDialog();
-                    if (customForm.acctepted == true)
+                    if (customForm.accepted == true)
                     {//übernahme
                         foreach (FlowMeter x in flowMeterList.Where(x => x.name.Contains("*CUSTOM*")))
                         {

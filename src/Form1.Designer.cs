@@ -815,7 +815,7 @@ namespace TeldaVik
             this.colorSelect.Name = "colorSelect";
             this.colorSelect.Size = new System.Drawing.Size(200, 21);
             this.colorSelect.TabIndex = 17;
-            this.colorSelect.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+            this.colorSelect.SelectedIndexChanged += new System.EventHandler(this.colorSelect_SelectedIndexChanged);
             // 
             // chk_onechannel
             // 

@@ -442,7 +442,7 @@ namespace TeldaVik
 
             string value = "";
             string maxv = "";
-            double e_latte = 0;
+            double exponent = 0;
             try
             {
                 if (connectedDevice == devType.devA341)
@@ -454,10 +454,10 @@ namespace TeldaVik
                     liveLabelDesc.Text = Properties.Resources.flowratedesc;
                     value = getRegisterValue(";4", false);
                     maxv = getRegisterValue("C4", false);
-                    e_latte = Convert.ToDouble(getRegisterValue("A1", false));
+                    exponent = Convert.ToDouble(getRegisterValue("A1", false));
                     // Raw flow and full scale are fixed-point integers, and register A1 gives the
                     // decimal exponent. A raw value of 12345 with exponent 3 gives 12.345 l/min.
-                    setLiveBar(Convert.ToDouble(value) / Math.Pow(10, e_latte), Convert.ToDouble(maxv) / Math.Pow(10, e_latte), "l/min");
+                    setLiveBar(Convert.ToDouble(value) / Math.Pow(10, exponent), Convert.ToDouble(maxv) / Math.Pow(10, exponent), "l/min");
 
                     liveLabelDesc2.Text = Properties.Resources.anVal;
                     value = getRegisterValue(":8", false);
@@ -482,10 +482,10 @@ namespace TeldaVik
                     liveLabelDesc.Text = Properties.Resources.flowratedesc;
                     value = getRegisterValue(":1", false);
                     maxv = getRegisterValue("12", false);
-                    e_latte = Convert.ToDouble(getRegisterValue("14", false));
+                    exponent = Convert.ToDouble(getRegisterValue("14", false));
                     // On the A350, register 14 gives the decimal exponent, applied to both the
                     // flow value and its full scale.
-                    setLiveBar(Convert.ToDouble(value) / Math.Pow(10, e_latte), Convert.ToDouble(maxv) / Math.Pow(10, e_latte), "l/min");
+                    setLiveBar(Convert.ToDouble(value) / Math.Pow(10, exponent), Convert.ToDouble(maxv) / Math.Pow(10, exponent), "l/min");
 
                     liveLabelDesc2.Text = Properties.Resources.measres;
                     value = getRegisterValue(":0", false);
@@ -593,11 +593,11 @@ namespace TeldaVik
             CustomFMAdder add_fm = new CustomFMAdder("",0d,0d);
             // The flag is reset before the dialog opens, so closing the dialog by any other means
             // counts as cancelled.
-            add_fm.acctepted = false;
+            add_fm.accepted = false;
             add_fm.ShowDialog();
 
             bool success = false;
-            if (add_fm.acctepted)
+            if (add_fm.accepted)
             {
                 // The tutorial message appears only after the definition was written to the
                 // parameter file successfully.

@@ -239,7 +239,7 @@ namespace TeldaVik
         /// <summary>
         /// Only color1 is used, for the A350 display; color2 is computed but never applied.
         /// </summary>
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void colorSelect_SelectedIndexChanged(object sender, EventArgs e)
         {
             applySettingsToolStripMenuItem.BackColor = Color.Gold;
             Color color1 = Color.Firebrick;
@@ -960,7 +960,7 @@ namespace TeldaVik
             // recalculates the volume column.
             trimtable_Click(null, null);
             decimalPlaces_ValueChanged(null, null);
-            comboBox1_SelectedIndexChanged(null, null);
+            colorSelect_SelectedIndexChanged(null, null);
             // The form now matches the loaded file, so it is not marked as changed and Apply is
             // not highlighted.
             saveNeeded = false;

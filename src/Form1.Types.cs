@@ -347,9 +347,9 @@ namespace TeldaVik
 
             SetDoubleBuffered(parView);
             AllowDrop = true;
-            DragEnter += Form1_DragEnter;
-            DragLeave += Form1_DragLeave;
-            DragDrop += _DragDrop;
+            DragEnter += ParFileViewer_DragEnter;
+            DragLeave += ParFileViewer_DragLeave;
+            DragDrop += ParFileViewer_DragDrop;
             // Docked to fill, the hint label covers the whole form while visible.
             droplabel.Dock = DockStyle.Fill;
 
@@ -365,13 +365,13 @@ namespace TeldaVik
 
             SetDoubleBuffered(parView);
             AllowDrop = true;
-            DragEnter += Form1_DragEnter;
-            DragLeave += Form1_DragLeave;
-            DragDrop += _DragDrop;
+            DragEnter += ParFileViewer_DragEnter;
+            DragLeave += ParFileViewer_DragLeave;
+            DragDrop += ParFileViewer_DragDrop;
             droplabel.Dock = DockStyle.Fill;
 
         }
-        private void Form1_DragEnter(object sender, DragEventArgs e)
+        private void ParFileViewer_DragEnter(object sender, DragEventArgs e)
         {
             // Only file drops get the Copy effect; for other data Effect stays at its default, so
             // no drop happens and the hint stays hidden.
@@ -381,7 +381,7 @@ namespace TeldaVik
                 droplabel.Visible = true;
             }
         }
-        private void Form1_DragLeave(object sender, EventArgs e)
+        private void ParFileViewer_DragLeave(object sender, EventArgs e)
         {
             droplabel.Visible = false;
         }
@@ -402,7 +402,7 @@ namespace TeldaVik
             aProp.SetValue(c, true, null);
         }
 
-        private void _DragDrop(object sender, DragEventArgs e)
+        private void ParFileViewer_DragDrop(object sender, DragEventArgs e)
         {
             droplabel.Visible = false;
 

@@ -983,18 +983,18 @@ namespace TeldaVik
 
                 foreach (var item in registerDesc_List)
                 {
-                    string ekel = item;
-                    if ((ekel.Contains('[')) && (ekel.Contains(']')))
+                    string entry = item;
+                    if ((entry.Contains('[')) && (entry.Contains(']')))
                     {
                         // A "[xx]" tag sets the address of the next entry. Each entry without a
-                        // category advances the address with incMelleria, so addresses run on
+                        // category advances the address with incRegister, so addresses run on
                         // implicitly from the last tag.
-                        tmpRegister = ekel.Substring(ekel.IndexOf('[') + 1, 2);
-                        ekel = RemoveBetween(ekel, '[', ']');
+                        tmpRegister = entry.Substring(entry.IndexOf('[') + 1, 2);
+                        entry = RemoveBetween(entry, '[', ']');
                     }
-                    if (ekel.Contains('{'))
+                    if (entry.Contains('{'))
                     {
-                        tmpCategory = ekel.Substring(ekel.IndexOf('{') + 1);
+                        tmpCategory = entry.Substring(entry.IndexOf('{') + 1);
                     }
                     else
                     {
@@ -1005,7 +1005,7 @@ namespace TeldaVik
                             {
                                 register = tmpRegister,
                                 regCat = tmpCategory,
-                                regDesc = ekel
+                                regDesc = entry
                             });
                         }
 
@@ -1015,7 +1015,7 @@ namespace TeldaVik
                             {
                                 register = tmpRegister,
                                 regCat = tmpCategory,
-                                regDesc = ekel
+                                regDesc = entry
                             });
                         }
                         if (connectedDevice == devType.devFU252)
@@ -1024,7 +1024,7 @@ namespace TeldaVik
                             {
                                 register = tmpRegister,
                                 regCat = tmpCategory,
-                                regDesc = ekel
+                                regDesc = entry
                             });
                         }
                         if (connectedDevice == devType.devFU210)
@@ -1033,15 +1033,15 @@ namespace TeldaVik
                             {
                                 register = tmpRegister,
                                 regCat = tmpCategory,
-                                regDesc = ekel
+                                regDesc = entry
                             });
                         }
 
                     }
 
-                    if (!ekel.Contains('{'))
+                    if (!entry.Contains('{'))
                     {
-                        tmpRegister = tmpRegister.incMelleria();
+                        tmpRegister = tmpRegister.incRegister();
                     }
                 }
 

@@ -452,14 +452,14 @@ namespace TeldaVik
 
             string messageL = "";
             int readtrials = 0;
-            string unconverted_value_register;
+            string query;
 
                 do
                 {
                     messageL = "";
                     // A read request has no STX and no checksum. It is EOT, "11", the two address
                     // characters and ENQ.
-                    unconverted_value_register = Convert.ToChar(4).ToString() + "11" + addr.Substring(0, 1) + addr.Substring(1, 1) + Convert.ToChar(5).ToString();
+                    query = Convert.ToChar(4).ToString() + "11" + addr.Substring(0, 1) + addr.Substring(1, 1) + Convert.ToChar(5).ToString();
                     if (connectedDevice == devType.devFU252)
                     {
                         /* sadly, we need to put this delay in - 
@@ -472,7 +472,7 @@ namespace TeldaVik
                         // Leftovers from the previous exchange are dropped first, so ReadTo below
                         // matches this request's reply and not an older one.
                         port.ReadExisting(); /* clear input buffer */
-                        port.Write(unconverted_value_register);
+                        port.Write(query);
                     }
                     catch (System.InvalidOperationException)
                     {
@@ -720,8 +720,8 @@ namespace TeldaVik
                                 // Registers are matched by their category and description text (by the
                                 // description alone where no register has the file's category), and the
                                 // file's Code element is not used for addressing.
-                                var ta = dev_register.Exists(x => x.regCat == MIName) ? dev_register.Find(x => x.regCat == MIName && x.regDesc == ParName) : dev_register.Find(x => x.regDesc == ParName);
-                                if (ta == null)
+                                var found = dev_register.Exists(x => x.regCat == MIName) ? dev_register.Find(x => x.regCat == MIName && x.regDesc == ParName) : dev_register.Find(x => x.regDesc == ParName);
+                                if (found == null)
                                 {
                                     Console.WriteLine("    >>>>>>>>>>>>>>>> REGISTER NOT FOUND <<<<<<<<<<<<<<<<");
                                     Console.WriteLine("name:{0}, old_code:{1}, val:{2}", ParName, ParCode, ParVal);
@@ -729,7 +729,7 @@ namespace TeldaVik
                                 }
                                 else
                                 {
-                                    string newparcode = ta.register;
+                                    string newparcode = found.register;
                                     Console.WriteLine("Trying to send Reg:{0} with name:{1}", newparcode, ParName);
 
                                     // Each value is written and read back until the two compare

@@ -116,7 +116,7 @@ namespace DeviceSim
             return applied;
         }
 
-        /// <summary>The program's next-address rule (CustomExtensions.incMelleria): the second
+        /// <summary>The program's next-address rule (CustomExtensions.incRegister): the second
         /// character counts '0'..'9'; after '9' it wraps to '0' and the first character moves on to
         /// the next ASCII character ("09" -> "10", "99" -> ":0", ":9" -> ";0").</summary>
         static string Next(string addr)

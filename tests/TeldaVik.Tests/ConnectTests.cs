@@ -101,7 +101,7 @@ namespace TeldaVik.Tests
         [Fact]
         public void Next_register_address_wraps_the_digit_into_the_first_character()
         {
-            var next = typeof(Form1).Assembly.GetType("CustomExtensions.StringExtension").GetMethod("incMelleria");
+            var next = typeof(Form1).Assembly.GetType("CustomExtensions.StringExtension").GetMethod("incRegister");
             Assert.Equal(new[] { "10", ":0", ";0", "B0", "A6" }, new[] { "09", "99", ":9", "A9", "A5" }.Select(a => (string)next.Invoke(null, new object[] { a })));
         }
 

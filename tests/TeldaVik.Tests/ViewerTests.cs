@@ -20,7 +20,7 @@ namespace TeldaVik.Tests
                 DataGridView grid = Ui.Get<DataGridView>(viewer, "parView");
 
                 string xml = Path.Combine(Device.Root, "src", "fu252_clean.xml");
-                Ui.Drop(viewer, "_DragDrop", xml);
+                Ui.Drop(viewer, "ParFileViewer_DragDrop", xml);
                 int items = System.Xml.Linq.XDocument.Load(xml).Descendants("ParameterItem").Count();
                 Assert.Equal(items, grid.Rows.Count);
                 Assert.Equal(6, grid.Columns.Count);
@@ -28,7 +28,7 @@ namespace TeldaVik.Tests
 
                 string par = Path.Combine(Path.GetTempPath(), "tv_viewer.par");
                 File.WriteAllLines(par, new[] { "Parameter file of the flow computer,x", "Flow,12,3.5,0,10,x", "a line, that, is skipped" });
-                Ui.Drop(viewer, "_DragDrop", par);
+                Ui.Drop(viewer, "ParFileViewer_DragDrop", par);
                 Assert.Equal(5, grid.Columns.Count);
                 Assert.Equal(1, grid.Rows.Count);
                 Assert.Equal(new object[] { "12", "Flow", "3.5", "0", "10" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
