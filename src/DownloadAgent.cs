@@ -315,16 +315,14 @@ namespace TeldaVik
             /* MessageL beinhaltet jetzt reale Daten vom
              * Port als String (ohne ETX).
              */
-            string t = messageL;
-            string s = Convert.ToChar(2).ToString();
-            int stx = t.IndexOf(s);
-            if (stx < 0 || t.Length < stx + s.Length + 2)
+            int stx = messageL.IndexOf(Convert.ToChar(2).ToString());
+            if (stx < 0 || messageL.Length < stx + 3)
             {
                 /* keine gültige Antwort (leer, EOT oder NAK) */
                 return "ERROR";
             }
             // The value starts two characters after STX, behind the echoed address.
-            string value_raw = t.Substring(stx + s.Length + 2);
+            string value_raw = messageL.Substring(stx + 3);
 
             return TrimNonAscii(value_raw);
         }

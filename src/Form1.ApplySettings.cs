@@ -102,7 +102,7 @@ namespace TeldaVik
                     currentRegx = new devReg { regDesc = temp_desc };
 
                 if (currentRegx != null)
-                    setRegisterValue(currentRegx.register, Convert.ToInt64(decPlaces.Value), simExport, currentRegx.regDesc);
+                    setRegisterValue(currentRegx.register, decPlaces.Value, simExport, currentRegx.regDesc);
                 else
                     error();
 
@@ -114,7 +114,7 @@ namespace TeldaVik
                         currentRegx = new devReg { regDesc = "Decimal Point 12" };
 
                     if (currentRegx != null)
-                        setRegisterValue(currentRegx.register, Convert.ToInt64(decPlaces.Value), simExport, currentRegx.regDesc);
+                        setRegisterValue(currentRegx.register, decPlaces.Value, simExport, currentRegx.regDesc);
                     else
                         error();
                 }
@@ -217,7 +217,7 @@ namespace TeldaVik
                     if (!a341encB)
                         setRegisterValue(currentRegx.register, Convert.ToInt64(_DIV10 * Convert.ToDouble(ipfUPDN1.Text) * Convert.ToDouble(customAnalogVal.Text) * currentFlowMeter.kFactor / 60), simExport, currentRegx.regDesc);
                     else
-                        setRegisterValue(currentRegx.register, Convert.ToInt64(_DIV10 * Convert.ToDouble(ipfUPDN2.Text) * Convert.ToDouble(currentFlowMeter2.qmax) * currentFlowMeter2.kFactor / 60), simExport, currentRegx.regDesc);
+                        setRegisterValue(currentRegx.register, Convert.ToInt64(_DIV10 * Convert.ToDouble(ipfUPDN2.Text) * currentFlowMeter2.qmax * currentFlowMeter2.kFactor / 60), simExport, currentRegx.regDesc);
 
                     // The warning limit is 999999 and is always computed from encoder A's inputs.
                     if (Convert.ToInt64(_DIV10 * Convert.ToDouble(ipfUPDN1.Text) * Convert.ToDouble(customAnalogVal.Text) * currentFlowMeter.kFactor / 60) > 999999)
@@ -238,11 +238,11 @@ namespace TeldaVik
                     // Display value is the analogue end shifted by decPlaces. Example: 60 with 2
                     // decimals gives 6000.
                     if (!a341encB)
-                        setRegisterValue(currentRegx.register, Convert.ToInt64(_DIV10 * Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, Convert.ToDouble(decPlaces.Value))), simExport, currentRegx.regDesc);
+                        setRegisterValue(currentRegx.register, Convert.ToInt64(_DIV10 * Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, decPlaces.Value)), simExport, currentRegx.regDesc);
                     else
-                        setRegisterValue(currentRegx.register, Convert.ToInt64(_DIV10 * Convert.ToDouble(currentFlowMeter2.qmax) * Math.Pow(10, Convert.ToDouble(decPlaces.Value))), simExport, currentRegx.regDesc);
+                        setRegisterValue(currentRegx.register, Convert.ToInt64(_DIV10 * currentFlowMeter2.qmax * Math.Pow(10, decPlaces.Value)), simExport, currentRegx.regDesc);
 
-                    if (Convert.ToInt64(_DIV10 * Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, Convert.ToDouble(decPlaces.Value))) > 999999)
+                    if (Convert.ToInt64(_DIV10 * Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, decPlaces.Value)) > 999999)
                         MessageBox.Show(Properties.Resources.warnOverflow);
                 }
                 else
@@ -272,7 +272,7 @@ namespace TeldaVik
                     currentRegx = new devReg { regDesc = "Analogue End" };
 
                 if (currentRegx != null)
-                    setRegisterValue(currentRegx.register, Convert.ToInt64(Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, Convert.ToDouble(decPlaces.Value))), simExport, currentRegx.regDesc);
+                    setRegisterValue(currentRegx.register, Convert.ToInt64(Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, decPlaces.Value)), simExport, currentRegx.regDesc);
 
                 else
                     error();
@@ -302,7 +302,7 @@ namespace TeldaVik
                 if (simExport)
                     currentReg = new devReg { regDesc = "DECIMAL POINT" };
                 if (currentReg != null)
-                    setRegisterValue(currentReg.register, Convert.ToInt64(decPlaces.Value), simExport, currentReg.regDesc);
+                    setRegisterValue(currentReg.register, decPlaces.Value, simExport, currentReg.regDesc);
                 else
                     error();
 
@@ -383,12 +383,12 @@ namespace TeldaVik
                 if (simExport)
                     currentReg = new devReg { regDesc = "DISPLAY VALUE", regCat = "MODE SPEED" };
                 if (currentReg != null)
-                    setRegisterValue(currentReg.register, Convert.ToInt64(_DIV10 * Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, Convert.ToDouble(decPlaces.Value))), simExport, currentReg.regDesc);
+                    setRegisterValue(currentReg.register, Convert.ToInt64(_DIV10 * Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, decPlaces.Value)), simExport, currentReg.regDesc);
                 else
                     error();
 
                 // The A350 display value warning limit is 99999999.
-                if (Convert.ToInt64(_DIV10 * Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, Convert.ToDouble(decPlaces.Value))) > 99999999)
+                if (Convert.ToInt64(_DIV10 * Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, decPlaces.Value)) > 99999999)
                     MessageBox.Show(Properties.Resources.warnOverflow);
 
                 // analog format: override_alarm_invert, anSelect.SelectedIndex - 1
@@ -413,7 +413,7 @@ namespace TeldaVik
                 if (simExport)
                     currentReg = new devReg { regDesc = "ANALOG END" };
                 if (currentReg != null)
-                    setRegisterValue(currentReg.register, Convert.ToInt64(Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, Convert.ToDouble(decPlaces.Value))), simExport, currentReg.regDesc);
+                    setRegisterValue(currentReg.register, Convert.ToInt64(Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, decPlaces.Value)), simExport, currentReg.regDesc);
                 else
                     error();
 
@@ -524,7 +524,7 @@ namespace TeldaVik
                 if (anSelect.SelectedIndex == 2) anselectidx = 3;
                 else if (anSelect.SelectedIndex == 3) anselectidx = 2;
                 if (currentRegFU != null)
-                    setRegisterValue(currentRegFU.register, Convert.ToInt64(anselectidx), simExport, currentRegFU.regDesc);
+                    setRegisterValue(currentRegFU.register, anselectidx, simExport, currentRegFU.regDesc);
                 else
                     error();
             }
@@ -727,7 +727,7 @@ namespace TeldaVik
                 int anselectidx = anSelect.SelectedIndex;
                 if (anSelect.SelectedIndex > 0) anselectidx--;
                 if (currentRegFU != null)
-                    setRegisterValue(currentRegFU.register, Convert.ToInt64(anselectidx), simExport, currentRegFU.regDesc);
+                    setRegisterValue(currentRegFU.register, anselectidx, simExport, currentRegFU.regDesc);
                 else
                     error();
 
@@ -807,9 +807,9 @@ namespace TeldaVik
                         } else
                         {
                             if (!a341encB)
-                                linpoints[0, i] = Convert.ToInt64(Math.Round(Math.Pow(10, Convert.ToDouble(decPlaces.Value)) * _DIV10 * 60 * (Convert.ToDouble(linGrid.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid.Rows[linGrid.Rows.Count - 1].Cells[2].Value)));
+                                linpoints[0, i] = Convert.ToInt64(Math.Round(Math.Pow(10, decPlaces.Value) * _DIV10 * 60 * (Convert.ToDouble(linGrid.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid.Rows[linGrid.Rows.Count - 1].Cells[2].Value)));
                             else
-                                linpoints[0, i] = Convert.ToInt64(Math.Round(Math.Pow(10, Convert.ToDouble(decPlaces.Value)) * _DIV10 * 60 * (Convert.ToDouble(linGrid2.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid2.Rows[linGrid2.Rows.Count - 1].Cells[2].Value)));
+                                linpoints[0, i] = Convert.ToInt64(Math.Round(Math.Pow(10, decPlaces.Value) * _DIV10 * 60 * (Convert.ToDouble(linGrid2.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid2.Rows[linGrid2.Rows.Count - 1].Cells[2].Value)));
                         }
 
                         if (i == 0)
@@ -821,9 +821,9 @@ namespace TeldaVik
                         } else
                         {
                             if (!a341encB)
-                                linpoints[1, i] = Convert.ToInt64(Math.Round(Math.Pow(10, Convert.ToDouble(decPlaces.Value)) * _DIV10 * 60 * (Convert.ToDouble(linGrid.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid.Rows[i].Cells[2].Value)));
+                                linpoints[1, i] = Convert.ToInt64(Math.Round(Math.Pow(10, decPlaces.Value) * _DIV10 * 60 * (Convert.ToDouble(linGrid.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid.Rows[i].Cells[2].Value)));
                             else
-                                linpoints[1, i] = Convert.ToInt64(Math.Round(Math.Pow(10, Convert.ToDouble(decPlaces.Value)) * _DIV10 * 60 * (Convert.ToDouble(linGrid2.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid2.Rows[i].Cells[2].Value)));
+                                linpoints[1, i] = Convert.ToInt64(Math.Round(Math.Pow(10, decPlaces.Value) * _DIV10 * 60 * (Convert.ToDouble(linGrid2.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid2.Rows[i].Cells[2].Value)));
                         }
 
                         // The names are built before the skip test, using the offset from earlier
@@ -904,9 +904,9 @@ namespace TeldaVik
 
                     double dispval = 0;
                     if (customAnalogCheck.Checked)
-                        dispval = (_DIV10 * Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, Convert.ToDouble(decPlaces.Value)));
+                        dispval = (_DIV10 * Convert.ToDouble(customAnalogVal.Text) * Math.Pow(10, decPlaces.Value));
                     else
-                        dispval = (_DIV10 * currentFlowMeter.qmax * Math.Pow(10, Convert.ToDouble(decPlaces.Value)));
+                        dispval = (_DIV10 * currentFlowMeter.qmax * Math.Pow(10, decPlaces.Value));
 
                     currentRegLin = null;
                     currentRegLin = a341_register.Find(delegate (devReg x) { return (x.getDesc() == "Analogue End"); });
@@ -941,7 +941,7 @@ namespace TeldaVik
                             linpoints[0, i] = 99999999;
                         } else
                         {
-                            linpoints[0, i] = Convert.ToInt64(Math.Round(Math.Pow(10, Convert.ToDouble(decPlaces.Value)) * _DIV10 * 60 * (Convert.ToDouble(linGrid.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid.Rows[linGrid.Rows.Count - 1].Cells[2].Value)));
+                            linpoints[0, i] = Convert.ToInt64(Math.Round(Math.Pow(10, decPlaces.Value) * _DIV10 * 60 * (Convert.ToDouble(linGrid.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid.Rows[linGrid.Rows.Count - 1].Cells[2].Value)));
                         }
 
                         if (i == 0)
@@ -952,7 +952,7 @@ namespace TeldaVik
                             linpoints[1, i] = 99999999;
                         } else
                         {
-                            linpoints[1, i] = Convert.ToInt64(Math.Round(Math.Pow(10, Convert.ToDouble(decPlaces.Value)) * _DIV10 * 60 * (Convert.ToDouble(linGrid.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid.Rows[i].Cells[2].Value)));
+                            linpoints[1, i] = Convert.ToInt64(Math.Round(Math.Pow(10, decPlaces.Value) * _DIV10 * 60 * (Convert.ToDouble(linGrid.Rows[i].Cells[1].Value)) / Convert.ToDouble(linGrid.Rows[i].Cells[2].Value)));
                         }
 
                         string RegisterNameLinX = "P" + (i + 1 - i_offset) + "(X)";
@@ -1016,9 +1016,9 @@ namespace TeldaVik
 
                     double dispval = 0;
                     if (customAnalogCheck.Checked)
-                        dispval = (Math.Pow(10, Convert.ToDouble(decPlaces.Value)) * _DIV10 * Convert.ToDouble(customAnalogVal.Text));
+                        dispval = (Math.Pow(10, decPlaces.Value) * _DIV10 * Convert.ToDouble(customAnalogVal.Text));
                     else
-                        dispval = (Math.Pow(10, Convert.ToDouble(decPlaces.Value)) * _DIV10 * currentFlowMeter.qmax);
+                        dispval = (Math.Pow(10, decPlaces.Value) * _DIV10 * currentFlowMeter.qmax);
 
                     currentRegLin = null;
                     currentRegLin = a350_register.Find(delegate (devReg x) { return (x.getDesc() == "ANALOG END"); });

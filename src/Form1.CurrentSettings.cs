@@ -250,7 +250,7 @@ namespace TeldaVik
                         // With 2 decimal places the factor is 10^-2 = 0.01, so a raw display value
                         // of 12345 is shown as 123.45. If the value cannot be parsed, cleanupValue
                         // returns -1, which gives a factor of 10.
-                        multip = 1*System.Convert.ToDouble(Math.Pow(10, -cleanupValue(getRegisterValue(foundreg.register, false, ""))));
+                        multip = Math.Pow(10, -cleanupValue(getRegisterValue(foundreg.register, false, "")));
                     }
 
                     double usedmultip=1;
@@ -264,7 +264,7 @@ namespace TeldaVik
                     conf_display.Rows.Add(new object[] {
                         localized_details ,
                         registerDesc ,
-                        usedmultip *System.Convert.ToDouble(Math.Pow(10, reg.Item5))* cleanupValue(getRegisterValue(foundreg.register, false, "")),
+                        usedmultip * Math.Pow(10, reg.Item5) * cleanupValue(getRegisterValue(foundreg.register, false, "")),
                         reg.Item4,
                     });
 

@@ -222,8 +222,8 @@ namespace TeldaVik
                 // Flow is the pulses-per-unit value times the analogue full-scale value times the
                 // meter's k-factor, divided by 60. For example, 10 × 50 × 300 / 60 gives 2500. Any
                 // conversion error hides the warning panel rather than showing one.
-                double currentflow = (((Convert.ToDouble(ipfUPDN1.Value.ToString()) * Convert.ToDouble(customAnalogVal.Text.ToString()) * currentFlowMeter.kFactor) / 60));
-                double currentflow_encB = (encBCheck.Checked && currentDevice == devType.devA341 ? (((Convert.ToDouble(ipfUPDN2.Value.ToString()) * Convert.ToDouble(currentFlowMeter2.qmax) * currentFlowMeter2.kFactor) / 60)) : 0);
+                double currentflow = (((Convert.ToDouble(ipfUPDN1.Value.ToString()) * Convert.ToDouble(customAnalogVal.Text) * currentFlowMeter.kFactor) / 60));
+                double currentflow_encB = (encBCheck.Checked && currentDevice == devType.devA341 ? (((Convert.ToDouble(ipfUPDN2.Value.ToString()) * currentFlowMeter2.qmax * currentFlowMeter2.kFactor) / 60)) : 0);
                 // The warning appears when either channel passes 100000. The second channel counts
                 // only on an A341 with the second encoder checked; otherwise it is 0 and cannot
                 // trigger the warning.
@@ -334,8 +334,7 @@ namespace TeldaVik
         private void closeToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The form that is active at the moment of the click is the one that gets closed.
-            Form form = Form.ActiveForm;
-            form.Close();
+            Form.ActiveForm.Close();
         }
 
         private void liveCheck_CheckedChanged(object sender, EventArgs e)
@@ -373,8 +372,8 @@ namespace TeldaVik
             // -100..100. For example, 7.5 of 10 gives 75, which fills the right bar; -3 of 10
             // gives 30 on the left bar.
             int result = Convert.ToInt32(Math.Round(currentval / maxval * 100.0));
-            result = Convert.ToInt32(Math.Max(-100, result));
-            result = Convert.ToInt32(Math.Min(100, result));
+            result = Math.Max(-100, result);
+            result = Math.Min(100, result);
 
             if (result > 0)
             {

@@ -277,7 +277,7 @@ namespace TeldaVik
         {
             if (customAnalogVal.Text.Contains(','))
             {
-                customAnalogVal.Text = customAnalogVal.Text.ToString().Replace(",", ".");
+                customAnalogVal.Text = customAnalogVal.Text.Replace(",", ".");
                 customAnalogVal.Select(customAnalogVal.Text.Length, 0);
             }
         }

@@ -27,7 +27,7 @@ namespace TeldaVik
 
             // This note is only informational. The export continues whichever button the user
             // presses, because the returned result is never checked.
-            DialogResult result = MessageBox.Show(Properties.Resources.saveNoteNotEverything, Properties.Resources.saveNoteHeader);
+            MessageBox.Show(Properties.Resources.saveNoteNotEverything, Properties.Resources.saveNoteHeader);
 
             SaveCommentPopup newSavePopup = new SaveCommentPopup();
             newSavePopup.ShowDialog();
@@ -73,10 +73,8 @@ namespace TeldaVik
                     // device uses lower-case x and y.
                     for (int i = 1; i <= 16; i++)
                     {
-                        String s1 = "P" + i + "(x)";
-                        String s2 = "P" + i + "(y)";
-                        xmlRegisterList.Add(s1);
-                        xmlRegisterList.Add(s2);
+                        xmlRegisterList.Add("P" + i + "(x)");
+                        xmlRegisterList.Add("P" + i + "(y)");
                     }
                 }
                 else if (currentDevice == devType.devA350)
@@ -101,10 +99,8 @@ namespace TeldaVik
                     // The A350 point names use upper-case X and Y, unlike the A341 and FU252.
                     for (int i = 1; i <= 16; i++)
                     {
-                        String s1 = "P" + i + "(X)";
-                        String s2 = "P" + i + "(Y)";
-                        xmlRegisterList.Add(s1);
-                        xmlRegisterList.Add(s2);
+                        xmlRegisterList.Add("P" + i + "(X)");
+                        xmlRegisterList.Add("P" + i + "(Y)");
                     }
                 }
                 else if (currentDevice == devType.devFU252)
@@ -119,10 +115,8 @@ namespace TeldaVik
                     xmlRegisterList.Add("Direction");
                     for (int i = 1; i <= 16; i++)
                     {
-                        String s1 = "P" + i + "(x)";
-                        String s2 = "P" + i + "(y)";
-                        xmlRegisterList.Add(s1);
-                        xmlRegisterList.Add(s2);
+                        xmlRegisterList.Add("P" + i + "(x)");
+                        xmlRegisterList.Add("P" + i + "(y)");
                     }
                 }
                 else if (currentDevice == devType.devFU210)
@@ -157,10 +151,8 @@ namespace TeldaVik
                     // The FU210 uses 24 points, giving 48 names from P1(X) to P24(Y).
                     for (int i = 1; i <= 24; i++)
                     {
-                        String s1 = "P" + i + "(X)";
-                        String s2 = "P" + i + "(Y)";
-                        xmlRegisterList.Add(s1);
-                        xmlRegisterList.Add(s2);
+                        xmlRegisterList.Add("P" + i + "(X)");
+                        xmlRegisterList.Add("P" + i + "(Y)");
                     }
                 }
                 else 

@@ -178,12 +178,10 @@ namespace TeldaVik
 
             } while (true);
             
-                string ekel1 = incData;
-                string ekel2 = "\u0002";//STX[02] Start of Text
                 // Drops everything up to the STX marker plus the two characters after it. If STX
                 // is missing, IndexOf gives -1 and the cut starts at index 2 of the raw reply; a
                 // reply shorter than the cut (an empty one after four attempts) leaves "".
-                incData = ekel1.Substring(Math.Min(ekel1.IndexOf(ekel2) + ekel2.Length + 2, ekel1.Length));
+                incData = incData.Substring(Math.Min(incData.IndexOf("\u0002") + 3, incData.Length)); //STX[02] Start of Text
 
                 #endregion
 
@@ -396,9 +394,6 @@ namespace TeldaVik
             if (port == null) return;
             if (connect_Btn.Text == Properties.Resources.conn) return;
 
-            // Keeps the requested value for the readback comparison at the end.
-            long latestValue = value;
-
             if (port == null) return;
             // Write frame: EOT, "11", STX, two address characters, the decimal value (negative
             // values keep their '-'), ETX, then the checksum appended below.
@@ -492,7 +487,7 @@ namespace TeldaVik
                     // written value, so it reports a verify error.
                     rb = -912839817238162;
                 }
-                if (rb != latestValue)
+                if (rb != value)
                 {
                     if (Debugger.IsAttached) Debugger.Break();
                     MessageBox.Show(Properties.Resources.verifyerror);
@@ -718,7 +713,7 @@ namespace TeldaVik
 
             for (var i = 0; i <= hex.Length - 2; i += 2)
             {
-                sb.Append(Convert.ToString(Convert.ToChar(int.Parse(hex.Substring(i, 2), System.Globalization.NumberStyles.HexNumber))));
+                sb.Append(Convert.ToChar(int.Parse(hex.Substring(i, 2), System.Globalization.NumberStyles.HexNumber)));
             }
 
             return sb.ToString();
@@ -772,8 +767,6 @@ namespace TeldaVik
         #region "Event Controls"
         private void portNumberComboBox_DropDown(object sender, EventArgs e)
         {
-            string[] names = SerialPort.GetPortNames();
-            
             portNumberComboBox.Items.Clear();
             portNumberComboBox.Items.Add("(auto)");
 

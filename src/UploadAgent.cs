@@ -316,8 +316,7 @@ namespace TeldaVik
                     xL ^= xorstringL[i];
                 }
             }
-            string csL = xL.ToString();
-            messageL += csL;
+            messageL += xL.ToString();
 
             // The reply to the write is read and discarded below, so this method never reports
             // whether the unit accepted the value. The caller confirms each value by reading the
@@ -390,8 +389,7 @@ namespace TeldaVik
                     xL ^= xorstringL[i];
                 }
             }
-            string csL = xL.ToString();
-            messageL += csL;
+            messageL += xL.ToString();
 
             port.Write(messageL);
             // This timeout is longer than the 500 ms used for single writes.
@@ -544,12 +542,10 @@ namespace TeldaVik
              * und prüft ob es für A350 oder A341 steht
              */
 
-        string t = messageL;
-        string s = Convert.ToChar(2).ToString();
         // The value starts two characters after STX, which skips the echoed address. ETX is
         // already consumed by ReadTo and is not part of messageL.
         // An empty reply, or one too short for the cut, leaves "".
-        string value_raw = t.Substring(Math.Min(t.IndexOf(s) + s.Length + 2, t.Length));
+        string value_raw = messageL.Substring(Math.Min(messageL.IndexOf(Convert.ToChar(2).ToString()) + 3, messageL.Length));
 
             // Register "98" identifies the unit. Its reply also resets connectedDevice, and this
             // changes the FU252 delays and the highspeed setting used after it.
@@ -603,19 +599,19 @@ namespace TeldaVik
                     // what the unit switches to.
                     if(connectedDevice == devType.devA341)
                     {
-                    setRegisterValue("91", (byte)0x06);
+                    setRegisterValue("91", 0x06);
                     }
                     if(connectedDevice == devType.devA350)
                     {
-                    setRegisterValue("91", (byte)0x02);
+                    setRegisterValue("91", 0x02);
                     }
                     if(connectedDevice == devType.devFU252)
                     {
-                    setRegisterValue("91", (byte)0x06);
+                    setRegisterValue("91", 0x06);
                     }
                     if(connectedDevice == devType.devFU210)
                     {
-                    setRegisterValue("91", (byte)0x02);
+                    setRegisterValue("91", 0x02);
                     }
                     if (port != null)
                     {
