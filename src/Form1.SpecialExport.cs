@@ -71,7 +71,7 @@ namespace TeldaVik
                     xmlRegisterList.Add("Linearisation Mode 1");
                     // Adds 16 point pairs, 32 names in all: P1(x), P1(y), P2(x) ... P16(y). This
                     // device uses lower-case x and y.
-                    for (int i = 1; i <= 16; i++)
+                    for (int i = 1; i <= getDevMax(); i++)
                     {
                         xmlRegisterList.Add("P" + i + "(x)");
                         xmlRegisterList.Add("P" + i + "(y)");
@@ -97,7 +97,7 @@ namespace TeldaVik
                     xmlRegisterList.Add("ANALOG END");
                     xmlRegisterList.Add("COLOR");
                     // The A350 point names use upper-case X and Y, unlike the A341 and FU252.
-                    for (int i = 1; i <= 16; i++)
+                    for (int i = 1; i <= getDevMax(); i++)
                     {
                         xmlRegisterList.Add("P" + i + "(X)");
                         xmlRegisterList.Add("P" + i + "(Y)");
@@ -113,7 +113,7 @@ namespace TeldaVik
                     xmlRegisterList.Add("Teach Max B");
                     xmlRegisterList.Add("Analogue Mode");
                     xmlRegisterList.Add("Direction");
-                    for (int i = 1; i <= 16; i++)
+                    for (int i = 1; i <= getDevMax(); i++)
                     {
                         xmlRegisterList.Add("P" + i + "(x)");
                         xmlRegisterList.Add("P" + i + "(y)");
@@ -149,7 +149,7 @@ namespace TeldaVik
                     xmlRegisterList.Add("ANALOG FORMAT");
                     xmlRegisterList.Add("ANALOG END");
                     // The FU210 uses 24 points, giving 48 names from P1(X) to P24(Y).
-                    for (int i = 1; i <= 24; i++)
+                    for (int i = 1; i <= getDevMax(); i++)
                     {
                         xmlRegisterList.Add("P" + i + "(X)");
                         xmlRegisterList.Add("P" + i + "(Y)");
