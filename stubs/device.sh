@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# device.sh - starts the device stand-in for TeldaVik (see shared/DEVICE.md). Not part of TeldaVik and
+# device.sh - starts the device stand-in for TeldaVik. Not part of TeldaVik and
 # not a real device's software: a simulator (stubs/DeviceSim) plays an A341, A350, FU252 or FU210 on a
 # pseudo-terminal pair, so the program can be used and tested without the device.
 #

@@ -1,5 +1,5 @@
 /*
- * ptyserial.c - an LD_PRELOAD shim for the device stand-in (see shared/DEVICE.md and stubs/device.sh).
+ * ptyserial.c - an LD_PRELOAD shim for the device stand-in (see stubs/device.sh).
  * It is not part of TeldaVik and not part of any real device's software.
  *
  * TeldaVik talks to its devices through Mono's System.IO.Ports.SerialPort. The stand-in device sits

@@ -1,4 +1,4 @@
-// DeviceSim, the device stand-in for TeldaVik (see shared/DEVICE.md): not part of TeldaVik and not a
+// DeviceSim, the device stand-in for TeldaVik: not part of TeldaVik and not a
 // real device's software. This file describes the four devices it can play (identity, software
 // version, template) and computes their live values.
 using System;

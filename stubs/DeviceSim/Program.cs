@@ -1,4 +1,4 @@
-// DeviceSim: the device stand-in for TeldaVik (see shared/DEVICE.md). It is not part of TeldaVik and
+// DeviceSim: the device stand-in for TeldaVik. It is not part of TeldaVik and
 // not a real device's software: it plays an A341, A350, FU252 or FU210 on its end of a pseudo-terminal
 // so the program can be used and tested without the device. Users and tests start it the same way,
 // normally through stubs/device.sh, which makes the pty pair with socat.

@@ -1,4 +1,4 @@
-// DeviceSim, the device stand-in for TeldaVik (see shared/DEVICE.md): not part of TeldaVik and not a
+// DeviceSim, the device stand-in for TeldaVik: not part of TeldaVik and not a
 // real device's software. This file holds the protocol as the program's code writes and reads it:
 //   read:  EOT '1' '1' a1 a2 ENQ                  -> STX a1 a2 value ETX BCC, or EOT for an unknown address
 //   write: EOT '1' '1' STX a1 a2 value ETX BCC    -> ACK, or NAK (bad BCC, unknown address, not a number)

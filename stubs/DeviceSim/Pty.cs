@@ -1,4 +1,4 @@
-// DeviceSim, the device stand-in for TeldaVik (see shared/DEVICE.md): not part of TeldaVik and not a
+// DeviceSim, the device stand-in for TeldaVik: not part of TeldaVik and not a
 // real device's software. This file opens the simulator's end of the pseudo-terminal (made raw by
 // socat in stubs/device.sh) and moves bytes through it with plain libc calls (open/read/write), so
 // nothing of a serial-port library gets in the way: a pty has no speed, data bits or parity.

@@ -1,4 +1,4 @@
-// DeviceSim, the device stand-in for TeldaVik (see shared/DEVICE.md): not part of TeldaVik and not a
+// DeviceSim, the device stand-in for TeldaVik: not part of TeldaVik and not a
 // real device's software. This file holds the register table: it is loaded from the program's own
 // template XML for the device (src/*_clean*.xml), overlaid with the values kept by a "68" store
 // (--state FILE), and it builds the register list that a "9a" read answers.

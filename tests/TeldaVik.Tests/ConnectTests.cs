@@ -8,7 +8,7 @@ namespace TeldaVik.Tests
     public class ConnectTests
     {
         [Fact]
-        public void J2_named_port_connects_identifies_toggles_and_reset_reconnects()
+        public void Named_port_connects_identifies_toggles_and_reset_reconnects()
         {
             using (var dev = new Device("A350"))
             {
@@ -38,7 +38,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J2_auto_searches_the_listed_ports_and_no_device_gives_its_message()
+        public void Auto_searches_the_listed_ports_and_no_device_gives_its_message()
         {
             using (var dev = new Device("FU252", "/dev/ttyUSB47"))
             {
@@ -75,7 +75,7 @@ namespace TeldaVik.Tests
         [InlineData("FU252", "fu252_clean.xml", "")]
         [InlineData("FU210", "fu210_clean.xml", "--old-firmware")]
         [InlineData("FU210", "fu210_clean_new.xml", "")]
-        public void J3_load_lists_every_register_and_the_current_settings(string device, string template, string option)
+        public void Load_lists_every_register_and_the_current_settings(string device, string template, string option)
         {
             using (var dev = new Device(device, null, option))
             {

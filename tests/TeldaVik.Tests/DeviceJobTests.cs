@@ -17,7 +17,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J4_edited_register_is_written_and_read_back_and_a_bad_entry_resets_to_zero()
+        public void Edited_register_is_written_and_read_back_and_a_bad_entry_resets_to_zero()
         {
             using (var dev = new Device("A341"))
             {
@@ -42,7 +42,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J5_apply_writes_both_A341_encoders_and_reloads()
+        public void Apply_writes_both_A341_encoders_and_reloads()
         {
             using (var dev = new Device("A341"))
             {
@@ -70,7 +70,7 @@ namespace TeldaVik.Tests
         [InlineData("A350", 1, "BASE FREQUENCY (HZ)", 333)]    // 25 * 800 / 60
         [InlineData("FU252", 2, "Teach Max A", 3333)]          // 10 * 25 * 800 / 60
         [InlineData("FU210", 3, "ANALOG END", 333333)]         // 333.33 Hz with three decimals
-        public void J5_apply_writes_the_computed_values_per_device(string device, int index, string register, long value)
+        public void Apply_writes_the_computed_values_per_device(string device, int index, string register, long value)
         {
             using (var dev = new Device(device))
             {
@@ -86,7 +86,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J5_device_mismatch_is_refused()
+        public void Device_mismatch_is_refused()
         {
             using (var dev = new Device("FU252"))
             {
@@ -103,7 +103,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J6_linearisation_points_reach_the_device_with_repeats_skipped_and_a_full_FU210_table()
+        public void Linearisation_points_reach_the_device_with_repeats_skipped_and_a_full_FU210_table()
         {
             using (var dev = new Device("A341"))
             {
@@ -145,9 +145,9 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J7_values_stored_to_EEPROM_survive_a_restart()
+        public void Values_stored_to_EEPROM_survive_a_restart()
         {
-            string state = Path.Combine(Path.GetTempPath(), "tv_J7.state");
+            string state = Path.Combine(Path.GetTempPath(), "tv_eeprom.state");
             File.Delete(state);
             using (var dev = new Device("A350", null, "--state", state))
             {
@@ -169,7 +169,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J8_live_view_shows_the_device_values()
+        public void Live_view_shows_the_device_values()
         {
             using (var dev = new Device("FU210"))
             {
@@ -201,7 +201,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J11_download_writes_every_register_and_J12_upload_writes_a_file_back()
+        public void Download_writes_every_register_and_upload_writes_a_file_back()
         {
             string file = Path.Combine(Path.GetTempPath(), "tv_download.xml");
             File.Delete(file);
@@ -223,7 +223,7 @@ namespace TeldaVik.Tests
                     Assert.Equal(Ui.Get<DataGridView>(form, "editGrid").Rows.Count, items.Count);
                     Assert.Equal("6000", items.Single(p => p.Element("Name").Value == "Display Value 1").Element("Value").Value);
 
-                    // J12: change a value in the file and upload it
+                    // change a value in the file and upload it
                     items.Single(p => p.Element("Name").Value == "Display Value 1").Element("Value").Value = "4321";
                     items.Single(p => p.Element("Name").Value == "Serial Number").Element("Value").Value = "7";
                     items.Single(p => p.Element("Name").Value == "Display Value 2").Element("Value").Value = "-5";
@@ -258,7 +258,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J12_upload_refuses_another_devices_file_and_a_broken_file()
+        public void Upload_refuses_another_devices_file_and_a_broken_file()
         {
             using (var dev = new Device("A341"))
             {
@@ -289,7 +289,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J17_test_command_reaches_the_device_and_steps_the_address()
+        public void Test_command_reaches_the_device_and_steps_the_address()
         {
             using (var dev = new Device("FU252"))
             {

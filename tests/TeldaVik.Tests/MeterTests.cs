@@ -9,7 +9,7 @@ namespace TeldaVik.Tests
     public class MeterTests
     {
         [Fact]
-        public void J14_picking_a_meter_sets_qmax_and_tooltip_and_separators_are_skipped()
+        public void Picking_a_meter_sets_qmax_and_tooltip_and_separators_are_skipped()
         {
             Form1 form = Ui.Start();
             try
@@ -27,7 +27,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J14_custom_meter_dialog_takes_valid_numbers_refuses_others_and_cancel_goes_back()
+        public void Custom_meter_dialog_takes_valid_numbers_refuses_others_and_cancel_goes_back()
         {
             Form1 form = Ui.Start();
             try
@@ -56,7 +56,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J14_added_meter_definition_is_listed_at_the_next_start()
+        public void Added_meter_definition_is_listed_at_the_next_start()
         {
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "flowmeters.par");
             string before = File.ReadAllText(file);
@@ -111,7 +111,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J15_datasheet_link_writes_the_device_diagram_to_the_temp_folder()
+        public void Datasheet_link_writes_the_device_diagram_to_the_temp_folder()
         {
             Form1 form = Ui.Start();
             try

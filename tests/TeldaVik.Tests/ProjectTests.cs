@@ -18,9 +18,9 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J9_saved_project_opens_again_with_every_setting_and_both_tables_also_from_the_command_line()
+        public void Saved_project_opens_again_with_every_setting_and_both_tables_also_from_the_command_line()
         {
-            string path = Temp("J9.vseprj");
+            string path = Temp("saved.vseprj");
             Form1 form = Ui.Start();
             try
             {
@@ -38,7 +38,7 @@ namespace TeldaVik.Tests
             }
             finally { form.Close(); }
 
-            // J1: the path as the last argument opens the project
+            // the path as the last argument opens the project
             Form1 opened = null;
             var seen = Ui.Dialogs(() => opened = Ui.Start(path));
             try
@@ -63,9 +63,9 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J10_special_export_fills_the_template_and_open_reads_its_project_block_back()
+        public void Special_export_fills_the_template_and_open_reads_its_project_block_back()
         {
-            string path = Temp("J10.xml");
+            string path = Temp("special.xml");
             Form1 form = Ui.Start();
             try
             {
@@ -167,7 +167,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J16_register_file_type_writes_extension_and_open_command()
+        public void Register_file_type_writes_extension_and_open_command()
         {
             Form1 form = Ui.Start();
             try
@@ -185,7 +185,7 @@ namespace TeldaVik.Tests
         }
 
         [Fact]
-        public void J18_close_from_the_file_menu_closes_the_window()
+        public void Close_from_the_file_menu_closes_the_window()
         {
             Form1 form = Ui.Start();
             form.Activate();

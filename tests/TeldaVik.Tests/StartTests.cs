@@ -7,7 +7,7 @@ namespace TeldaVik.Tests
     public class StartTests
     {
         [Fact]
-        public void J1_main_window_opens_with_tabs_menus_and_meters()
+        public void Main_window_opens_with_tabs_menus_and_meters()
         {
             Form1 form = Ui.Start();
             try

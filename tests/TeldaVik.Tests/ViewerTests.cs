@@ -8,7 +8,7 @@ namespace TeldaVik.Tests
     public class ViewerTests
     {
         [Fact]
-        public void J13_viewer_from_the_menu_lists_a_dropped_xml_and_a_par_file()
+        public void Viewer_from_the_menu_lists_a_dropped_xml_and_a_par_file()
         {
             Form1 form = Ui.Start();
             Form viewer = null;
