@@ -648,9 +648,6 @@ namespace TeldaVik
                                      where x.Element("Name").Value == "Unit"
                                      select x.Element("Value")).SingleOrDefault()).Value;
 
-                    string regOLD;
-                    string regNEW;
-
                     // parCount includes parameters that are skipped later, so the bar can stay
                     // below 100 until the final value is set after storeEEPROM.
                     int parCount = 0;
@@ -665,15 +662,6 @@ namespace TeldaVik
                         string MIName = mit.Element("Name").Value;
 
                         /* A350 and FU252 USE new registers! */
-
-                        string[] regNEWcontent =
-                        {
-                         "                    ",
-                         "                    ",
-                         "                    ",
-                         "                    ",
-                         "                    "
-                        };
 
                         foreach (var mpv in mit.Element("ParameterItems").Elements("ParameterItem"))
                         {
