@@ -516,14 +516,14 @@ namespace TeldaVik
         {
             // "count the rows beginning from the bottom that have values of 0 and 0"
 
-            int parseRetVal = default;
+            int zeroRows = default;
 
             if (gridno == 1) // lineariz
             {
                 for (int i = 0; i < linGrid.Rows.Count; i++)
                 {
                     if ((((linGrid.Rows[i].Cells[1].Value.ToString() == "0") && (linGrid.Rows[i].Cells[2].Value.ToString() == "0")) || (((linGrid.Rows[i].Cells[1].Value.ToString() == "") && (linGrid.Rows[i].Cells[2].Value.ToString() == "")))))
-                        parseRetVal += 1;
+                        zeroRows += 1;
                 }
             }
             else
@@ -531,10 +531,10 @@ namespace TeldaVik
                 for (int i = 0; i < linGrid2.Rows.Count; i++)
                 {
                     if ((((linGrid2.Rows[i].Cells[1].Value.ToString() == "0") && (linGrid2.Rows[i].Cells[2].Value.ToString() == "0")) || (((linGrid2.Rows[i].Cells[1].Value.ToString() == "") && (linGrid2.Rows[i].Cells[2].Value.ToString() == "")))))
-                        parseRetVal += 1;
+                        zeroRows += 1;
                 }
             }
-            return parseRetVal;
+            return zeroRows;
         }
 
         /// <summary>
