@@ -138,6 +138,9 @@ namespace TeldaVik.Tests
                 object owner = f.GetType().GetField("owner", All)?.GetValue(f);
                 if (owner is FileDialog)
                 {
+                    // first to the file's folder: Mono's dialog opens in the folder its config last
+                    // saved, and refuses every name while that folder no longer exists
+                    Call(Get<object>(owner, "mwfFileView"), "ChangeDirectory", null, System.IO.Path.GetDirectoryName(path));
                     Get<ComboBox>(owner, "fileNameComboBox").Text = path;
                     Descendants(f).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
                 }
