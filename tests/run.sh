@@ -15,4 +15,5 @@ fi
 matchbox-window-manager -use_titlebar no >/dev/null 2>&1 &
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 sleep 1
-LD_PRELOAD="$PWD/stubs/bin/libptyserial.so" dotnet test tests/TeldaVik.Tests
+# a test that hangs (a dialog nobody answers) ends the run as failed after 5 minutes
+LD_PRELOAD="$PWD/stubs/bin/libptyserial.so" dotnet test tests/TeldaVik.Tests --blame-hang-timeout 5m --blame-hang-dump-type none
